@@ -1,0 +1,6 @@
+namespace zalsaRel.Core.AppFlow.Model;
+
+public enum ServerAction
+{
+    ValidateVisitor
+}

@@ -1,0 +1,15 @@
+namespace zalsaRel.Core.AppFlow.Model;
+
+public enum TriggerType
+{
+    Next,
+    Previous,
+    Reset,
+    OpenVisitorDetailsScreen,
+    OpenPictureTakingScreen,
+    OpenHostSelectionScreen,
+    OpenVisitorTypeSelectionScreen,
+    Back = Previous,
+    PreviousButtonClicked = Previous,
+    NextButtonClicked = Next
+}
