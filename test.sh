@@ -1,5 +1,8 @@
 #!/usr/bin/env bash
-# Builds the solution and runs all tests: unit tests, then the end-to-end suite.
+# Builds the solution and runs all tests: unit tests, then the end-to-end suite against the stub
+# backend (needs Debian's chromium and `npm ci` in tests/e2e, as .ci/run does).
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet test SignInApp.sln
+cd tests/e2e
+npm test

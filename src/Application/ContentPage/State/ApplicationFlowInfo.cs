@@ -14,6 +14,6 @@ public class ApplicationFlowInfo
     public Guid? GuestId => FlowType switch
     {
         FlowType.Visitor or FlowType.VisitorMobile => TokenId,
-        _ => default
+        _ => null
     };
 }

@@ -67,6 +67,29 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
             _screensToSkip.AddRange(screens);
         }
 
+        public void RemoveScreensToSkip(params Core.AppFlow.Model.ModelStates[] screens)
+        {
+            RemoveScreensToSkip((IEnumerable<Core.AppFlow.Model.ModelStates>)screens);
+        }
+
+        /// <summary>
+        /// Removes every entry of each given screen. The screens are copied first, so the visitor's
+        /// own ScreensToSkip may be passed to clear it.
+        /// </summary>
+        public void RemoveScreensToSkip(IEnumerable<Core.AppFlow.Model.ModelStates> screens)
+        {
+            var screensToRemove = screens.ToList();
+            _screensToSkip.RemoveAll(screensToRemove.Contains);
+        }
+
+        /// <summary>
+        /// Keeps only the accepted documents whose Uid is among the given ids.
+        /// </summary>
+        public void FilterAcceptedDocumentsByIds(IEnumerable<Guid> documentIds)
+        {
+            _acceptedDocuments.RemoveAll(x => !documentIds.Contains(x.Uid));
+        }
+
         /// <summary>
         /// Every status is recorded as document information, but only accepted statuses also go
         /// into AcceptedDocuments.

@@ -19,8 +19,14 @@ public class SummaryStepViewModel : MeetingDetailsViewModel
         _state = state;
     }
 
+    public override void Load()
+    {
+        SetupLayoutButtons();
+        LoadData(_state.Visitor);
+    }
+
     /// <summary>
     /// The summary step offers only the Finish button.
     /// </summary>
-    private void SetupLayoutButtons() => _navigation.ChangeButtons(new() { Finish });
+    private void SetupLayoutButtons() => _navigation.ChangeButtons(new List<LayoutButtonType> { Finish });
 }

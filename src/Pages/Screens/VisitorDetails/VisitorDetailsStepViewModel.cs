@@ -21,7 +21,8 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.VisitorDetails
     /// </summary>
     public class VisitorDetailsStepViewModel
     {
-        private const string ScreenId = "Screen_Visitor";
+        private const string VisitorScreenId = "Screen_Visitor";
+        protected virtual string ScreenId => VisitorScreenId;
 
         private readonly IContentPageNavigation _navigation;
         private readonly IContentPageState _state;
@@ -89,7 +90,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.VisitorDetails
             {
                 foreach (var dataField in DataFields.Fields)
                 {
-                    var validations = _validator.GetValidationMessages(new FieldIdentifier(dataField, nameof(dataField.Value)));
+                    var validations = _validator.GetValidationMessages(new FieldIdentifier(dataField, nameof(TextFieldModel.Value)));
 
                     if (validations.Any())
                     {
@@ -143,6 +144,9 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.VisitorDetails
 
                 _state.Visitor.AddOrReplaceCustomData(dataField.FieldId, value);
             }
+
+            // Name fields belong to the details screen; another screen leaves the names alone.
+            if (ScreenId != VisitorScreenId) return;
 
             // Name keys are removed when their field is not on this screen, so a name entered
             // earlier under another configuration does not stay on the visit.

@@ -21,9 +21,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.VaccinationCheck.Components
         {
             TitleLabelId = "vaccine_screen_header";
             TextToShowId = parameters.TextToShow;
-            // The Yes label reads NoButtonLabelId, so a custom No label also replaces the Yes
-            // label.
-            YesButtonLabelId = parameters.NoButtonLabelId ?? "word_yes";
+            YesButtonLabelId = parameters.YesButtonLabelId ?? "word_yes";
             NoButtonLabelId = parameters.NoButtonLabelId ?? "word_no";
             VaccinationQrScanning = parameters.VaccinationQrScanning;
         }

@@ -1,0 +1,7 @@
+namespace zalsaRel.SignInApp.WebApp.Application.Services.Scroll
+{
+    public interface IScrollService
+    {
+        void ToElementById(string id);
+    }
+}

@@ -1,0 +1,11 @@
+global using Microsoft.AspNetCore.Components;
+global using Microsoft.AspNetCore.Components.Forms;
+global using Microsoft.AspNetCore.Components.Web;
+global using Microsoft.JSInterop;
+global using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.LegalDocuments;
+global using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.LegalDocuments.LegalDocumentSections;
+global using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.LegalDocuments.LegalDocumentSections.Questionnaire;
+global using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.LegalDocuments.LegalDocumentSections.Quiz;
+global using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.SiteConfiguration.Personalization;
+global using zalsaRel.SignInApp.WebApi.Dto.Backend.VisitorInfo;
+global using zalsaRel.SignInApp.WebApp.Application.Components;

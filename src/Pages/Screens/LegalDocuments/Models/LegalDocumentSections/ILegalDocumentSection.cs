@@ -1,0 +1,6 @@
+namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Models.LegalDocumentSections;
+
+public interface ILegalDocumentSection
+{
+    LegalDocumentSectionType SectionType { get; }
+}

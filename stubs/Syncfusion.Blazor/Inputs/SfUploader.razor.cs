@@ -1,0 +1,119 @@
+// Stand-in for SfUploader of the Syncfusion.Blazor package (not served here): only the members this app calls.
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+
+namespace Syncfusion.Blazor.Inputs;
+
+/// <summary>
+/// Reads the chosen files that pass the extension and size checks into memory, then raises
+/// OnUploadStart (with AutoUpload) and ValueChange of its <see cref="UploaderEvents"/>.
+/// </summary>
+public partial class SfUploader
+{
+    private object _inputKey = new();
+    private List<UploadFiles> _files = new();
+    private CancellationTokenSource _reading = new();
+
+    [Parameter] public string? ID { get; set; }
+
+    /// <summary>Comma-separated, e.g. ".png, .jpg".</summary>
+    [Parameter] public string? AllowedExtensions { get; set; }
+
+    /// <summary>Bytes.</summary>
+    [Parameter] public long MinFileSize { get; set; }
+
+    /// <summary>Bytes.</summary>
+    [Parameter] public long MaxFileSize { get; set; } = long.MaxValue;
+
+    [Parameter] public bool ShowFileList { get; set; } = true;
+
+    [Parameter] public bool AllowMultiple { get; set; } = true;
+
+    [Parameter] public bool AutoUpload { get; set; } = true;
+
+    [Parameter] public RenderFragment? ChildContent { get; set; }
+
+    internal UploaderEvents? Events { get; set; }
+
+    private string[] Extensions => (AllowedExtensions ?? string.Empty)
+        .Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
+
+    private string Accept => string.Join(",", Extensions);
+
+    public Task Clear() => ClearAllAsync();
+
+    public Task ClearAll() => ClearAllAsync();
+
+    /// <summary>
+    /// Drops the chosen files and any read in progress, and renders a fresh input so the same
+    /// file can be chosen again.
+    /// </summary>
+    public Task ClearAllAsync() => InvokeAsync(() =>
+    {
+        _reading.Cancel();
+        _reading = new CancellationTokenSource();
+        _files = new List<UploadFiles>();
+        _inputKey = new object();
+        StateHasChanged();
+    });
+
+    public void Dispose() => _reading.Cancel();
+
+    private async Task OnFilesChosen(InputFileChangeEventArgs e)
+    {
+        var token = _reading.Token;
+        var chosen = AllowMultiple ? e.GetMultipleFiles(int.MaxValue) : new[] { e.File };
+        var files = new List<UploadFiles>();
+
+        // Read before raising the events: a caller may stop rendering this uploader (and so the
+        // input the files belong to) as soon as the upload starts.
+        try
+        {
+            foreach (var file in chosen.Where(IsAllowed))
+            {
+                var stream = new MemoryStream(checked((int)file.Size));
+                await using (var read = file.OpenReadStream(MaxFileSize, token))
+                {
+                    await read.CopyToAsync(stream, token);
+                }
+
+                stream.Position = 0;
+                files.Add(new UploadFiles
+                {
+                    Stream = stream,
+                    FileInfo = new FileInfo
+                    {
+                        Name = file.Name,
+                        Size = file.Size,
+                        Type = Path.GetExtension(file.Name).TrimStart('.'),
+                    },
+                });
+            }
+        }
+        catch (OperationCanceledException)
+        {
+            // Cleared or disposed while reading.
+            return;
+        }
+
+        if (files.Count == 0)
+            return;
+
+        _files = files;
+
+        if (AutoUpload && Events != null)
+        {
+            var uploading = new UploadingEventArgs();
+            await Events.OnUploadStart.InvokeAsync(uploading);
+            if (uploading.Cancel)
+                return;
+        }
+
+        if (Events != null)
+            await Events.ValueChange.InvokeAsync(new UploadChangeEventArgs { Files = files });
+    }
+
+    private bool IsAllowed(IBrowserFile file) =>
+        file.Size >= MinFileSize && file.Size <= MaxFileSize &&
+        (Extensions.Length == 0 || Extensions.Contains(Path.GetExtension(file.Name), StringComparer.OrdinalIgnoreCase));
+}
