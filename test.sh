@@ -3,6 +3,7 @@
 # backend (needs Debian's chromium and `npm ci` in tests/e2e, as .ci/run does).
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet test SignInApp.sln
+dotnet build SignInApp.sln
+dotnet test SignInApp.sln --no-build
 cd tests/e2e
 npm test
