@@ -16,10 +16,14 @@ using zalsaRel.SignInApp.WebApp.Pages.Components.Header;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.AdditionalInfo;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.Final;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.Final.Components.SignIn;
+using zalsaRel.SignInApp.WebApp.Pages.Screens.GenericText;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.Greetings;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.HostSelection;
+using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.FileUpload;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.SignatureDialog;
+using zalsaRel.SignInApp.WebApp.Pages.Screens.PictureTaking;
+using zalsaRel.SignInApp.WebApp.Pages.Screens.ReturningMeetingDetails;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.ServerInteractions;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.Summary;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.VaccinationCheck;
@@ -27,6 +31,7 @@ using zalsaRel.SignInApp.WebApp.Pages.Screens.VaccinationCheck.Components.Vaccin
 using zalsaRel.SignInApp.WebApp.Pages.Screens.VisitorDetails;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.VisitorSearch;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.VisitorTypeSelection;
+using zalsaRel.SignInApp.WebApp.Pages.Screens.YesNoChoice;
 
 var builder = WebAssemblyHostBuilder.CreateDefault(args);
 builder.RootComponents.Add<App>("#app");
@@ -66,6 +71,11 @@ services.AddTransient<ServerInteractionsViewModel>();
 services.AddTransient<SummaryStepViewModel>();
 services.AddTransient<FinalStepViewModel>();
 services.AddTransient<SignInComponentViewModel>();
+services.AddTransient<ReturningMeetingDetailsStepViewModel>();
+services.AddTransient<LegalDocumentsStepViewModel>();
+services.AddTransient<YesNoChoiceStepViewModel>();
+services.AddTransient<GenericTextStepViewModel>();
+services.AddTransient<PictureTakingStepViewModel>();
 
 services.AddLocalization(options => options.ResourcesPath = "Resources");
 services.AddTransient(sp => sp.GetRequiredService<IStringLocalizerFactory>().Create("Labels", typeof(Program).Assembly.GetName().Name));

@@ -42,6 +42,8 @@ public class ContentPageBase : ComponentBase, IDisposable
     private void OnScreenChanged(ModelStates state)
     {
         LayoutStyle = null;
+        // Each screen starts with the default buttons; a screen that needs others sets them on load.
+        Navigation.ResetButtons();
         ViewModel.ChangeScreen(state);
         InvokeAsync(StateHasChanged);
     }

@@ -53,10 +53,12 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components
         }
 
         /// <summary>
-        /// The search input only opens the list; the plain select toggles it.
+        /// The search input only opens the list, emptied so that typing starts a new search; the
+        /// plain select toggles it.
         /// </summary>
         protected void OnInputClick(MouseEventArgs args)
         {
+            if (ShowSearch && !IsFocus) SearchText = null;
             IsFocus = ShowSearch || !IsFocus;
             _filter = null;
         }

@@ -126,16 +126,11 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
         }
 
         /// <summary>
-        /// A null or empty list is ignored, so the skip list cannot be cleared through this method.
+        /// Replaces the skip list; a null or empty list clears it.
         /// </summary>
         internal void SetDocumentsToSkip(List<Guid>? documentIdsToSkip)
         {
-            if (documentIdsToSkip == null || !documentIdsToSkip.Any())
-            {
-                return;
-            }
-
-            _documentIdsToSkip = documentIdsToSkip;
+            _documentIdsToSkip = documentIdsToSkip ?? new List<Guid>(0);
         }
 
         internal void SetDocumentsToSign(List<Guid>? documentIdsToSign)
