@@ -1,4 +1,3 @@
-
 // Photo screen: uploads the picture, accepts the crop in the photo editor, waits for the photo, then Next.
 export async function takePhoto(page, filePath) {
   const screen = page.locator('.picture-taking');
