@@ -60,10 +60,9 @@ public class ContentPageBase : ComponentBase, IDisposable
         return InvokeAsync(StateHasChanged);
     }
 
-    // The culture is read at start, so a new language takes effect after a reload.
     private void OnLanguageChanged()
     {
-        NavigationManager.NavigateTo(NavigationManager.Uri, forceLoad: true);
+        InvokeAsync(StateHasChanged);
     }
 
     private void OnStepChanged(int step)

@@ -183,10 +183,11 @@ api.MapPost("/immunization/validatecertificate", async (HttpRequest request) =>
 
 api.MapGet("/visitor/search", (string email, Guid customerId, int internalSiteId) =>
 {
-    var visit = store.VisitsByEmail(email).MaxBy(v => v.SignedInUtc);
+    var visits = store.VisitsByEmail(email);
+    var visit = visits.MaxBy(v => v.SignedInUtc);
     // An unknown visitor is the JSON null (Results.Json would write no body for it).
     return customerId == store.CustomerId && visit != null
-        ? Results.Json(store.ReturningVisitor(visit))
+        ? Results.Json(store.ReturningVisitor(visit, visits))
         : Results.Text("null", "application/json");
 });
 
@@ -216,11 +217,7 @@ api.MapPost("/complete/signin", (CompleteSignInRequest complete) =>
     info.GeneralInformation ??= new GeneralInformationDto();
     info.GeneralInformation.VisitorId ??= Guid.NewGuid();
     var incompleteId = store.KioskCompletionRequired && complete.Consumer != Consumer.Kiosk ? Guid.NewGuid() : (Guid?)null;
-    store.AddVisit(new Visit
-    {
-        Info = info, Flow = complete.FlowType, GuestId = complete.GuestId ?? info.GeneralInformation.GuestId,
-        SignedInUtc = DateTime.UtcNow, IncompleteId = incompleteId
-    });
+    store.AddVisit(new Visit { Info = info, SignedInUtc = DateTime.UtcNow, IncompleteId = incompleteId });
     return Results.Json(incompleteId?.ToString() ?? "");
 });
 
@@ -239,7 +236,6 @@ api.MapPost("/complete/preregistration", (CompletePreRegistrationRequest complet
     var id = complete.GuestId ?? complete.VisitorInfo?.GeneralInformation?.GuestId ?? complete.VisitorInfo?.GeneralInformation?.VisitorId;
     if (id == null) return Results.BadRequest();
 
-    store.AddPreRegistration(id.Value, complete.VisitorInfo);
     return Results.Json(store.QrCodeFor(id.Value));
 });
 

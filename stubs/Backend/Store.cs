@@ -32,8 +32,6 @@ public record SeedVisit(Guid VisitorId, double SignedInHoursAgo, double? SignedO
 public class Visit
 {
     public VisitorInfoDto Info { get; init; }
-    public FlowType Flow { get; init; }
-    public Guid? GuestId { get; init; }
     public DateTime SignedInUtc { get; init; }
     public DateTime? SignedOutUtc { get; set; }
     // Set while the sign-in waits to be finished at a kiosk.
@@ -54,7 +52,6 @@ public class Store
     private readonly ConcurrentDictionary<Guid, long> _scannedSteps = new();
     // Per guest or invited visitor, the QR code they arrive with.
     private readonly ConcurrentDictionary<Guid, string> _qrCodes = new();
-    private readonly ConcurrentDictionary<Guid, VisitorInfoDto> _preRegistrations = new();
 
     public Store()
     {
@@ -87,7 +84,6 @@ public class Store
             return new Visit
             {
                 Info = info,
-                Flow = FlowType.RegularSignInFlow,
                 SignedInUtc = StartedUtc.AddHours(-seed.SignedInHoursAgo),
                 SignedOutUtc = seed.SignedOutHoursAgo is { } hours ? StartedUtc.AddHours(-hours) : null
             };
@@ -126,8 +122,7 @@ public class Store
             General = new GeneralDto
             {
                 LogoUrl = _site.General.LogoUrl,
-                KioskDevices = Devices.Select(d => new KioskDeviceDto { Id = d.Id, Name = d.Name }).ToList(),
-                IsKioskCompletionRequired = KioskCompletionRequired
+                KioskDevices = Devices.Select(d => new KioskDeviceDto { Id = d.Id, Name = d.Name }).ToList()
             },
             Features = _site.Features,
             Personalization = _site.Personalization
@@ -224,13 +219,11 @@ public class Store
                 v.Info.GeneralInformation?.FieldsData?.GetValue("EmailAddress"), StringComparison.OrdinalIgnoreCase)).ToList();
     }
 
-    public void AddPreRegistration(Guid guestOrVisitorId, VisitorInfoDto visitorInfo) => _preRegistrations[guestOrVisitorId] = visitorInfo;
-
     /// <summary>
     /// The returning visitor as of their latest visit: details, host and photo are prefilled, and the screens
-    /// that ask for them are skipped.
+    /// that ask for them are skipped. The site's signable documents not signed in any of the visits are to sign.
     /// </summary>
-    public ReturningVisitorDetailsDto ReturningVisitor(Visit visit)
+    public ReturningVisitorDetailsDto ReturningVisitor(Visit visit, List<Visit> visits)
     {
         var general = visit.Info.GeneralInformation ?? new GeneralInformationDto();
         var hostId = visit.Info.VisitInformation?.HostId ?? 0;
@@ -242,7 +235,10 @@ public class Store
         if (hostId > 0) skip.Add(ModelStates.VisitorSearching);
         if (general.PhotoBitmap != null) skip.Add(ModelStates.PictureTaking);
 
-        return new ReturningVisitorDetailsDto { VisitorInfo = info, ScreensToSkip = skip };
+        var signed = visits.SelectMany(v => v.Info.AcceptedDocuments?.Documents ?? []).Where(d => d.IsSigned).Select(d => d.Uid);
+        var toSign = Documents.Where(d => d.IsSignable).Select(d => d.Uid).Except(signed).ToList();
+
+        return new ReturningVisitorDetailsDto { VisitorInfo = info, ScreensToSkip = skip, DocIdsToSign = toSign };
     }
 
     #endregion

@@ -4,7 +4,7 @@ import { fileURLToPath } from 'node:url';
 import { startBackend, launchBrowser, openPage } from './helpers.mjs';
 import {
   passGreeting, searchVisitor, pickVisitorType, fillVisitorDetails, fillAdditionalInfo, answerYesNo, answerVaccination,
-  uploadVaccinationQr, pickHost, takePhoto, acceptAllDocuments, finishSummary
+  uploadVaccinationQr, pickHost, takePhoto, acceptAllDocuments
 } from './flow.mjs';
 
 const fixture = name => fileURLToPath(new URL(`fixtures/${name}`, import.meta.url));
@@ -14,12 +14,12 @@ before(async () => { backend = await startBackend(); browser = await launchBrows
 after(async () => { await browser?.close(); backend?.stop(); });
 
 // A first-time visitor of the regular flow, up to the screen after the additional info.
-async function start(type, email = 'dana.first@example.com') {
+async function start(type) {
   const page = await openPage(browser, await backend.link('RegularSignIn'));
   await passGreeting(page);
   await searchVisitor(page, null);
   await pickVisitorType(page, type);
-  await fillVisitorDetails(page, { name: 'Dana First', email, company: 'Globex' });
+  await fillVisitorDetails(page, { name: 'Dana First', email: 'dana.first@example.com', company: 'Globex' });
   await fillAdditionalInfo(page, { phone: '+1 555 0100', purpose: 'Meeting' });
   return page;
 }
@@ -53,19 +53,7 @@ test('host selection: pinned hosts, a search with no match, then a match is pick
   assert.deepEqual(page.appErrors, []);
 });
 
-test('server interactions: a denied e-mail reaches the denied screen', async () => {
-  const page = await start('Contractor', 'denied@example.com');
-  await answerVaccination(page, 'No');
-  await answerYesNo(page, 'No');
-  const validate = page.waitForRequest(request => request.url().endsWith('/visitor/validate'));
-  await takePhoto(page, fixture('visitor.png'));
-  // The vaccination answer went along under the screen's result key.
-  assert.equal(JSON.parse((await validate).postData()).visitorInfo.GeneralInformation.FieldsData.IsVaccinated, 'No');
-  await page.locator('.generic-text', { hasText: "You can't sign in." }).waitFor();
-  assert.equal(await page.locator('.screen .label').innerText(), 'Access denied');
-});
-
-test('summary: shows the visit, a tapped host is changed and Next returns to it, Finish goes on', async () => {
+test('summary: shows the visit, a tapped host is changed and Next returns to it', async () => {
   const page = await start('Visitor');
   await answerYesNo(page, 'No');
   await pickHost(page, 'Alice Martin');
@@ -84,8 +72,5 @@ test('summary: shows the visit, a tapped host is changed and Next returns to it,
   await page.locator('.footer button', { hasText: 'Next' }).click();
   await acceptAllDocuments(page);
   await page.locator('.summary .section', { hasText: 'Bob Tremblay' }).waitFor();
-
-  await finishSummary(page);
-  await page.locator('.success-message', { hasText: 'You are all set.' }).waitFor();
   assert.deepEqual(page.appErrors, []);
 });

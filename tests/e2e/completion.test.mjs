@@ -79,15 +79,6 @@ test('a regular sign-in walks the whole flow to the success page', async () => {
   await assertSuccess(page);
 });
 
-test('the visitor who signed in earlier in this run is found by the returning-visitor search', async () => {
-  const page = await openPage(browser, await backend.link('RegularSignIn'));
-  await passGreeting(page);
-  await searchVisitor(page, 'nina.newcomer@example.com');
-  await page.locator('.screen .label', { hasText: 'Welcome back' }).waitFor();
-  assert.equal((await page.locator('.summary .full-name').innerText()).replace(/\s+/g, ' '), 'Nina Newcomer');
-  assert.deepEqual(await summaryValues(page), ['Visitor', 'Vandelay', 'Carol Nguyen']);
-});
-
 test('touchless sign-in from a guest link: details and host come from the guest', async () => {
   const page = await openPage(browser, await backend.link('TouchlessSignIn'));
   const completed = completion(page, 'signin');

@@ -134,25 +134,40 @@ export async function acceptAllDocuments(page) {
   while (await doc.count()) {
     const current = await doc.elementHandle();
     if (await doc.locator('.legal-documents-question').count()) {
-      await doc.getByRole('button', { name: 'No', exact: true }).click();
-      await doc.getByLabel('I will keep my badge visible at all times.').check();
-      await doc.getByRole('button', { name: 'In the parking lot' }).click();
-      await doc.getByLabel('Safety glasses').check();
-      await doc.getByLabel('Safety shoes').check();
+      await answerAgreement(page, 'In the parking lot');
       await footer.getByRole('button', { name: 'Accept and sign' }).click();
-      const box = await page.locator('#signature-modal-canvas').boundingBox();
-      await page.mouse.move(box.x + 20, box.y + 20);
-      await page.mouse.down();
-      await page.mouse.move(box.x + 150, box.y + 80, { steps: 5 });
-      await page.mouse.up();
+      await drawSignature(page);
       await page.locator('.signature-modal').getByRole('button', { name: 'Accept and sign' }).click();
     } else if (await doc.locator('.file-upload-document').count()) {
       await footer.getByRole('button', { name: 'Next' }).click();
     } else {
       if (await doc.locator('#viewer').count()) await doc.locator('#viewer canvas').first().waitFor();
-      else await page.waitForFunction(() => document.querySelector('#bitmovinmediaplayer video')?.ended, null, { timeout: 20000 });
+      else await videoEnded(page);
       await footer.getByRole('button', { name: 'Accept', exact: true }).click();
     }
     await page.waitForFunction(element => !element.isConnected, current);
   }
 }
+
+// The visitor agreement: every answer right but the fire question's, which is the given one.
+export async function answerAgreement(page, fireAnswer) {
+  const doc = page.locator('.legal-document');
+  await doc.getByRole('button', { name: 'No', exact: true }).click();
+  await doc.getByLabel('I will keep my badge visible at all times.').check();
+  await doc.getByRole('button', { name: fireAnswer }).click();
+  await doc.getByLabel('Safety glasses').check();
+  await doc.getByLabel('Safety shoes').check();
+}
+
+// Signature dialog: draws one stroke on the canvas.
+export async function drawSignature(page) {
+  const box = await page.locator('#signature-modal-canvas').boundingBox();
+  await page.mouse.move(box.x + 20, box.y + 20);
+  await page.mouse.down();
+  await page.mouse.move(box.x + 150, box.y + 80, { steps: 5 });
+  await page.mouse.up();
+}
+
+// Waits until the document's video has played to its end.
+export const videoEnded = page =>
+  page.waitForFunction(() => document.querySelector('#bitmovinmediaplayer video')?.ended, null, { timeout: 20000 });

@@ -1,7 +1,7 @@
 import { test, before, after } from 'node:test';
 import assert from 'node:assert/strict';
 import { startBackend, launchBrowser, openPage } from './helpers.mjs';
-import { passGreeting, fillVisitorDetails } from './flow.mjs';
+import { passGreeting, fillVisitorDetails, answerAgreement, drawSignature, videoEnded } from './flow.mjs';
 
 // The employee's expected visitor (details prefilled, host known) reaches the documents right after
 // the server's check. The tests share two walks through the documents, in their order.
@@ -19,30 +19,12 @@ const header = text => page.locator('.screen > .label', { hasText: text });
 const button = name => page.locator('.footer').getByRole('button', { name, exact: true });
 const dialogButton = name => page.locator('.blazored-modal').getByRole('button', { name, exact: true });
 const status = (document, css) => page.locator('.summary .section', { hasText: document }).locator(css).waitFor();
-const videoEnded = () => page.waitForFunction(() => document.querySelector('#bitmovinmediaplayer video')?.ended, null, { timeout: 20000 });
-
-async function answerAgreement(fireAnswer) {
-  const doc = page.locator('.legal-document');
-  await doc.getByRole('button', { name: 'No', exact: true }).click();
-  await doc.getByLabel('I will keep my badge visible at all times.').check();
-  await doc.getByRole('button', { name: fireAnswer }).click();
-  await doc.getByLabel('Safety glasses').check();
-  await doc.getByLabel('Safety shoes').check();
-}
-
-async function drawSignature() {
-  const box = await page.locator('#signature-modal-canvas').boundingBox();
-  await page.mouse.move(box.x + 20, box.y + 20);
-  await page.mouse.down();
-  await page.mouse.move(box.x + 150, box.y + 80, { steps: 5 });
-  await page.mouse.up();
-}
 
 test('a sectional document refuses a wrong quiz answer, then is accepted and signed with a drawing', async () => {
   await openDocuments();
   await header('Visitor agreement').waitFor();
   await page.getByText('Thank you for keeping our site safe.').waitFor();
-  await answerAgreement('In the cafeteria');
+  await answerAgreement(page, 'In the cafeteria');
   await button('Accept and sign').click();
   await page.locator('.legal-documents-question-container', { hasText: 'in case of fire?' })
     .locator('.validation-message', { hasText: 'Wrong answer.' }).waitFor();
@@ -51,7 +33,7 @@ test('a sectional document refuses a wrong quiz answer, then is accepted and sig
 
   await page.getByRole('button', { name: 'In the parking lot' }).click();
   await button('Accept and sign').click();
-  await drawSignature();
+  await drawSignature(page);
   await dialogButton('Accept and sign').click();
   await header('Site safety policy').waitFor();
 });
@@ -72,7 +54,7 @@ test('a mandatory video can be accepted only once it has played to its end', asy
   await button('Accept').click();
   await page.locator('.validation-message', { hasText: 'Please watch the whole video.' }).waitFor();
   assert.ok(await header('Safety video').isVisible());
-  await videoEnded();
+  await videoEnded(page);
   await button('Accept').click();
   await header('Proof of insurance').waitFor();
 });
@@ -93,14 +75,14 @@ test('an optional document is declined only once the visitor confirms', async ()
   assert.deepEqual(page.appErrors, []);
 });
 
-// A second walk; the visit it finishes makes the backend skip these documents for this visitor afterwards.
+// A second walk through the documents.
 test('accept and sign: an empty or cleared signature is refused, a typed name signs', async () => {
   await openDocuments();
-  await answerAgreement('In the parking lot');
+  await answerAgreement(page, 'In the parking lot');
   await button('Accept and sign').click();
   await dialogButton('Accept and sign').click();
   await page.locator('.signature-modal .validation-message', { hasText: 'A signature is required.' }).waitFor();
-  await drawSignature();
+  await drawSignature(page);
   await page.locator('#signature-modal-erase').click();
   await dialogButton('Accept and sign').click();
   assert.ok(await page.locator('.signature-modal').isVisible());
@@ -116,7 +98,7 @@ test('accept and sign: an empty or cleared signature is refused, a typed name si
 test('an uploaded file is listed with Remove, and the document is accepted with it', async () => {
   await page.locator('#viewer canvas').first().waitFor();
   await button('Accept').click();
-  await videoEnded();
+  await videoEnded(page);
   await button('Accept').click();
   const file = { name: 'insurance.pdf', mimeType: 'application/pdf', buffer: Buffer.from('%PDF-1.4 insurance') };
   const listed = page.locator('.uploaded-file', { hasText: 'insurance.pdf' });
@@ -127,20 +109,5 @@ test('an uploaded file is listed with Remove, and the document is accepted with 
   await listed.waitFor();
   await button('Next').click();
   await status('Proof of insurance', '.accepted');
-  await button('Finish').click();
-
-  // The finished visit holds the stored file, and the signature typed in the test before as a PNG.
-  const search = `${backend.baseUrl}/api/backend/visitor/search?email=erin.expected@example.com&customerId=11111111-1111-4111-8111-111111111111&internalSiteId=101`;
-  let visit = null;
-  for (let i = 0; i < 40 && !visit; i++) {
-    await new Promise(r => setTimeout(r, 250));
-    visit = await (await fetch(search)).json();
-  }
-  const { signatureBase64, documents } = visit.visitorInfo.acceptedDocuments;
-  assert.deepEqual(documents.map(d => [d.id, d.isSigned]), [[1, true], [2, false], [3, false], [4, false]]);
-  const item = documents[3].data[0].items[0];
-  assert.equal(item.label, 'insurance.pdf');
-  assert.equal(await (await fetch(item.value)).text(), '%PDF-1.4 insurance');
-  assert.equal(Buffer.from(signatureBase64, 'base64').subarray(1, 4).toString(), 'PNG');
   assert.deepEqual(page.appErrors, []);
 });

@@ -1,7 +1,7 @@
 import { test, before, after } from 'node:test';
 import assert from 'node:assert/strict';
 import { startBackend, launchBrowser, openPage } from './helpers.mjs';
-import { passGreeting, pickVisitorType, searchVisitor } from './flow.mjs';
+import { passGreeting, pickVisitorType, searchVisitor, answerYesNo } from './flow.mjs';
 
 let backend, browser;
 before(async () => { backend = await startBackend(); browser = await launchBrowser(); });
@@ -13,7 +13,7 @@ async function openSearch() {
   return page;
 }
 
-test('a returning visitor found by e-mail sees her details, and Next passes the screens she filled before', async () => {
+test('a returning visitor found by e-mail sees her details, Next passes the screens she filled before, and the unsigned agreement is offered to sign', async () => {
   const page = await openSearch();
   await searchVisitor(page, 'rita.returning@example.com');
   const details = page.locator('.summary');
@@ -22,7 +22,10 @@ test('a returning visitor found by e-mail sees her details, and Next passes the 
   assert.deepEqual(await details.locator('.section .value').allInnerTexts(), ['Visitor', 'Acme', 'Alice Martin']);
 
   await page.locator('.footer button', { hasText: 'Next' }).click();
-  await page.locator('.yes-no-choice').waitFor();
+  await answerYesNo(page, 'No');
+  // She has not signed the agreement in an earlier visit, so it is offered to sign.
+  await page.locator('.screen', { hasText: 'Visitor agreement' }).waitFor();
+  await page.locator('.footer button', { hasText: 'Accept and sign' }).waitFor();
   assert.deepEqual(page.appErrors, []);
 });
 

@@ -18,14 +18,18 @@ async function toDetails(page, type) {
   await pickVisitorType(page, type);
 }
 
-test('the greeting switches the app to French', async () => {
+test('the greeting switches the app to French and back in place, without loading the page again', async () => {
   const page = await openPage(browser, await backend.link('RegularSignIn'));
   await page.locator('.greetings').waitFor();
+  await page.evaluate(() => { window.notReloaded = true; });
   await page.getByRole('button', { name: 'français (Canada)' }).click();
 
   await page.locator('.screen .label', { hasText: 'Bienvenue' }).waitFor();
   assert.equal(await page.locator('.greetings-text').innerText(), 'Enregistrez votre visite.');
   assert.equal(await page.locator('.footer button').innerText(), 'Suivant');
+  await page.getByRole('button', { name: 'English' }).click();
+  await page.locator('.screen .label', { hasText: 'Welcome' }).waitFor();
+  assert.equal(await page.evaluate(() => window.notReloaded), true);
   assert.deepEqual(page.appErrors, []);
 });
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Stateless;
-using Stateless.Reflection;
 using zalsaRel.Core.AppFlow.Interfaces;
 using zalsaRel.Core.AppFlow.Model;
 
@@ -52,8 +51,6 @@ public abstract class AppStateMachineBase
     public IDeviceScreen CurrentStateParameters => _machine.State.Screen;
 
     public void FireTrigger(TriggerType trigger) => _machine.Fire(trigger);
-
-    public StateMachineInfo GetInfo() => _machine.GetInfo();
 
     protected abstract bool CheckCondition<T>(IFlowCondition<T> condition);
 

@@ -55,9 +55,6 @@ public partial class SfDatePicker<TValue>
     private Task OnPick(ChangeEventArgs args) =>
         SetAsync(DateTime.TryParseExact(args.Value as string, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : null);
 
-    private Task OnTextChange(ChangeEventArgs args) =>
-        SetAsync(DateTime.TryParseExact(args.Value as string, Format ?? "d", CultureInfo.CurrentCulture, DateTimeStyles.None, out var date) ? date : null);
-
     private Task SetAsync(DateTime? date)
     {
         Value = date is DateTime value ? (TValue)(object)value : default;

@@ -5,13 +5,12 @@ using Microsoft.AspNetCore.Components.Forms;
 namespace Syncfusion.Blazor.Inputs;
 
 /// <summary>
-/// Reads the chosen files that pass the extension and size checks into memory, then raises
+/// Reads the chosen file, if it passes the extension and size checks, into memory, then raises
 /// OnUploadStart (with AutoUpload) and ValueChange of its <see cref="UploaderEvents"/>.
 /// </summary>
 public partial class SfUploader
 {
     private object _inputKey = new();
-    private List<UploadFiles> _files = new();
     private CancellationTokenSource _reading = new();
 
     [Parameter] public string? ID { get; set; }
@@ -45,14 +44,13 @@ public partial class SfUploader
     public Task ClearAll() => ClearAllAsync();
 
     /// <summary>
-    /// Drops the chosen files and any read in progress, and renders a fresh input so the same
+    /// Drops any read in progress and renders a fresh input so the same
     /// file can be chosen again.
     /// </summary>
     public Task ClearAllAsync() => InvokeAsync(() =>
     {
         _reading.Cancel();
         _reading = new CancellationTokenSource();
-        _files = new List<UploadFiles>();
         _inputKey = new object();
         StateHasChanged();
     });
@@ -62,7 +60,7 @@ public partial class SfUploader
     private async Task OnFilesChosen(InputFileChangeEventArgs e)
     {
         var token = _reading.Token;
-        var chosen = AllowMultiple ? e.GetMultipleFiles(int.MaxValue) : new[] { e.File };
+        var chosen = new[] { e.File };
         var files = new List<UploadFiles>();
 
         // Read before raising the events: a caller may stop rendering this uploader (and so the
@@ -98,8 +96,6 @@ public partial class SfUploader
 
         if (files.Count == 0)
             return;
-
-        _files = files;
 
         if (AutoUpload && Events != null)
         {

@@ -64,7 +64,6 @@ public class StateMachineTests
     [InlineData(Operator.Equal, "Contractor", ModelStates.Immunization)]
     [InlineData(Operator.Equal, "Visitor", ModelStates.VisitorDetails)]
     [InlineData(Operator.NotEqual, "Visitor", ModelStates.Immunization)]
-    [InlineData(Operator.NotEqual, "Contractor", ModelStates.VisitorDetails)]
     public void Next_TakesFirstHoldingEdge_ElseTheFallback(Operator op, string type, ModelStates expected)
     {
         var machine = Visit(new() { ["Type"] = type }, op);

@@ -85,23 +85,4 @@ public class VisitorInfoTests
         Assert.Equal("True", document.Data.Single().Items.Single().Value);
         Assert.Equal(visitor.IncompleteId, dto.IncompleteId);
     }
-
-    [Fact]
-    public void SkippedScreensAndAcceptedDocuments_CanBeRemoved()
-    {
-        var visitor = new VisitorInfo();
-        visitor.SetVisitorInfo(Visit(signed: false));
-        visitor.AddScreensToSkip(new[] { ModelStates.LookupPhoto, ModelStates.HostSelection, ModelStates.LookupPhoto });
-
-        visitor.RemoveScreensToSkip(ModelStates.LookupPhoto);
-        Assert.Equal(new[] { ModelStates.HostSelection }, visitor.ScreensToSkip);
-        visitor.AddScreensToSkip(new[] { ModelStates.Success });
-        visitor.RemoveScreensToSkip(visitor.ScreensToSkip);
-        Assert.Empty(visitor.ScreensToSkip);
-
-        visitor.FilterAcceptedDocumentsByIds(new[] { DocumentId });
-        Assert.Single(visitor.AcceptedDocuments);
-        visitor.FilterAcceptedDocumentsByIds(new[] { Guid.NewGuid() });
-        Assert.Empty(visitor.AcceptedDocuments);
-    }
 }

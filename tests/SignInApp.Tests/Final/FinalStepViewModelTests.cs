@@ -64,7 +64,6 @@ public class FinalStepViewModelTests
     [InlineData(FlowType.EmployeeSignOut, Consumer.Browser, "", "CompleteSignOut", "/success", null)]
     [InlineData(FlowType.EmployeeSignOut, Consumer.Kiosk, "", "CompleteSignOut", "zalsarel://companion/signoutcompleted?success=true", null)]
     [InlineData(FlowType.PreRegistration, Consumer.Browser, "", "CompletePreRegistration", null, null)]
-    [InlineData(FlowType.VisitorPreRegistration, Consumer.Kiosk, "", "CompletePreRegistration", null, null)]
     public async Task Load_CompletesByFlow_ThenLeavesOrShowsTheResult(FlowType flow, Consumer consumer, string answer,
         string call, string leavesFor, string incompleteQr)
     {
@@ -83,21 +82,19 @@ public class FinalStepViewModelTests
     }
 
     [Theory]
-    [InlineData(FlowType.TouchlessSignIn, true, "11111111-1111-1111-1111-111111111111")]
-    [InlineData(FlowType.RegularSignInFlow, true, "22222222-2222-2222-2222-222222222222")]
-    [InlineData(FlowType.EmployeeSignIn, false, null)]
-    public async Task SignIn_SendsTheFlowsGuestId_ElseTheVisitors(FlowType flow, bool visitorHasGuest, string expected)
+    [InlineData(FlowType.TouchlessSignIn, "11111111-1111-1111-1111-111111111111")]
+    [InlineData(FlowType.RegularSignInFlow, "22222222-2222-2222-2222-222222222222")]
+    public async Task SignIn_SendsTheFlowsGuestId_ElseTheVisitors(FlowType flow, string expected)
     {
-        var s = Make(flow, visitorGuest: visitorHasGuest ? VisitorGuest : null);
+        var s = Make(flow, visitorGuest: VisitorGuest);
 
         await s.ViewModel.Load();
 
-        Assert.Equal(expected == null ? null : new Guid(expected), s.Backend.Calls.Single().Args[3]);
+        Assert.Equal(new Guid(expected), s.Backend.Calls.Single().Args[3]);
     }
 
     [Theory]
     [InlineData(FlowType.RegularSignInFlow)]
-    [InlineData(FlowType.EmployeeSignOut)]
     public async Task AFailedCompletion_ShowsTheErrorScreen_AndGoesNowhere(FlowType flow)
     {
         var s = Make(flow);

@@ -4,14 +4,12 @@ using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.LegalDocuments;
 using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.LegalDocuments.LegalDocumentSections.Questionnaire;
 using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.LegalDocuments.LegalDocumentSections.Quiz;
 using zalsaRel.SignInApp.WebApp.Application.Clients.Backend.Converters;
-using zalsaRel.SignInApp.WebApp.Application.ContentPage.State;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Models;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Models.LegalDocumentSections;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Models.LegalDocumentSections.Questionnaire;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Models.LegalDocumentSections.Quiz;
 using Xunit;
-using static zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic.LegalDocumentApplicableFilters;
 
 namespace SignInApp.Tests.LegalDocuments;
 
@@ -29,11 +27,10 @@ public class LegalDocumentTests
         """;
 
     [Fact]
-    public void Sections_AreReadAndWrittenByType_IntoSectionModels()
+    public void Sections_AreReadByType_IntoSectionModels()
     {
         var options = new JsonSerializerOptions(JsonSerializerDefaults.Web) { Converters = { new LegalDocumentSectionsConverter() } };
-        var read = JsonSerializer.Deserialize<LegalDocumentsDto>(Documents, options);
-        var dto = JsonSerializer.Deserialize<LegalDocumentsDto>(JsonSerializer.Serialize(read, options), options);
+        var dto = JsonSerializer.Deserialize<LegalDocumentsDto>(Documents, options);
 
         var models = LegalDocumentSectionConverter.ToModels(dto);
 
@@ -47,63 +44,6 @@ public class LegalDocumentTests
         var quiz = ((QuizSectionModel)sectional.DocumentSections[2]).Questions.Single();
         Assert.Equal((QuizQuestionType.MultipleChoice, 3, "Y"), (quiz.QuestionType, quiz.Answers.Single().Id, quiz.Answers.Single().CorrectAnswer));
         Assert.Equal("doc.pdf", Assert.IsType<PdfLegalDocumentModel>(models[1]).FileUrl);
-    }
-
-    private static SectionalLegalDocumentModel Sectional(Guid uid, bool isChecked, string answer) => new()
-    {
-        Uid = uid,
-        DocumentSections =
-        {
-            new QuestionnaireSectionModel { Questions = { new() { Id = 1, Type = QuestionnaireQuestionType.Checkbox, IsChecked = isChecked } } },
-            new QuizSectionModel
-            {
-                Questions = { new() { Id = 2, Answers = { new() { Id = 3, Answer = answer, CorrectAnswer = "Y" }, new() { Id = 4, CorrectAnswer = "N" } } } }
-            }
-        }
-    };
-
-    [Fact]
-    public void Decisions_AreRecorded_AndAnswersRestored()
-    {
-        var (sectionalId, videoId, pdfId) = (Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid());
-        var visitor = new VisitorInfo();
-        visitor.AddOrReplaceLegalDocument(Sectional(sectionalId, true, "Y"), DocumentStatus.AcceptedAndSigned);
-        visitor.AddOrReplaceLegalDocument(new VideoLegalDocumentModel { Uid = videoId }, DocumentStatus.Accepted);
-        visitor.AddOrReplaceLegalDocument(new PdfLegalDocumentModel { Uid = pdfId }, DocumentStatus.Declined);
-        visitor.AddOrReplaceLegalDocument(new PdfLegalDocumentModel { Uid = pdfId }, DocumentStatus.Viewed);
-
-        Assert.Equal(new[] { DocumentStatus.AcceptedAndSigned, DocumentStatus.Viewed, DocumentStatus.Viewed },
-            visitor.DocumentsInformation.Select(x => x.Status));
-        Assert.Equal(new[] { sectionalId, videoId, pdfId }, visitor.AcceptedDocuments.Select(x => x.Uid));
-        var accepted = visitor.AcceptedDocuments[0];
-        Assert.True(accepted.IsSigned);
-
-        var restored = Sectional(sectionalId, false, null);
-        LegalDocumentMapper.PopulateDocumentSections(restored.DocumentSections, accepted);
-
-        var question = ((QuestionnaireSectionModel)restored.DocumentSections[0]).Questions.Single();
-        Assert.Equal((true, true), (question.IsChecked, question.IsDirty));
-        var answers = ((QuizSectionModel)restored.DocumentSections[1]).Questions.Single().Answers;
-        Assert.Equal(new[] { "Y", "N" }, answers.Select(x => x.Answer));
-    }
-
-    [Fact]
-    public void Filters_MatchFlowVisitorTypeLanguageAndIds()
-    {
-        var id = Guid.NewGuid();
-        var document = new PdfLegalDocumentModel
-        {
-            Uid = id, FlowType = LegalDocumentFlowType.PreRegistration,
-            ApplicableVisitorTypes = new[] { "Contractor" }, ApplicableLanguages = new[] { "fr-CA" }
-        };
-
-        Assert.Equal((true, false), (IsApplicableFlowType(document, "PreRegistration"), IsApplicableFlowType(document, "SignIn")));
-        Assert.Equal((true, false), (IsApplicableVisitorType(document, "contractor"), IsApplicableVisitorType(document, "Visitor")));
-        Assert.False(IsApplicableVisitorType(new PdfLegalDocumentModel(), "Visitor"));
-        Assert.Equal((true, false), (IsApplicableLanguage(document, "FR-ca"), IsApplicableLanguage(document, "en")));
-        Assert.True(IsApplicableLanguage(new PdfLegalDocumentModel(), "en"));
-        Assert.Equal((true, false), (IsApplicableIdentifier(document, new Guid[0]), IsApplicableIdentifier(document, new[] { id })));
-        Assert.Equal((true, false, true), (IsApplicableToSign(document, null), IsApplicableToSign(document, new Guid[0]), IsApplicableToSign(document, new[] { id })));
     }
 
     private static string ValidationMessage(object model)

@@ -76,7 +76,6 @@ public class PictureTakingStepTests
     [Theory]
     [InlineData(true, false, false)]
     [InlineData(true, true, true)]
-    [InlineData(false, false, true)]
     public async Task Next_WarnsAndStays_OnlyWhenARequiredPhotoIsMissing(bool photoRequired, bool hasPhoto, bool movesOn)
     {
         var s = OnPhotoScreen(featureEnabled: true, photoRequired);

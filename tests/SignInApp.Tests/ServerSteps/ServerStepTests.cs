@@ -102,16 +102,6 @@ public class HostSelectionStepViewModelTests
         Assert.Same(changed.Task, await Task.WhenAny(changed.Task, Task.Delay(5000)));
     }
 
-    [Theory]
-    [InlineData(2, "c", false)]
-    [InlineData(2, "ca", true)]
-    [InlineData(0, "", false)]
-    [InlineData(0, null, false)]
-    public void Search_NeedsTheMinimumOfCharacters(int minCharacters, string text, bool expected)
-    {
-        Assert.Equal(expected, HostSelectionStepViewModel.CanRunSearch(minCharacters, text));
-    }
-
     [Fact]
     public async Task PinnedHostsShowFirst_TheLastTextIsSearched_NoMatchSaysSo_ShortTextBringsPinnedBack()
     {

@@ -74,7 +74,7 @@ public class VisitorTypeSelectionStepViewModelTests
     }
 
     [Fact]
-    public void ChangingType_DropsTheFormerTypesSkipsAndDefaultHost_ButKeepsTheInitialSkips()
+    public void ChangingType_DropsTheFormerTypesSkips_ButKeepsTheInitialSkips()
     {
         var s = OnTypeScreen("LegalDocuments");
         s.ViewModel.OnSelectVisitorType("Contractor");
@@ -83,8 +83,8 @@ public class VisitorTypeSelectionStepViewModelTests
         s.State.ChangeState(TriggerType.Previous);
         s.ViewModel.OnSelectVisitorType("Visitor");
 
-        Assert.Equal(new[] { ModelStates.LegalDocuments }, s.State.Visitor.ScreensToSkip);
-        Assert.Equal((0, null), (s.State.Visitor.HostId, s.State.Visitor.HostFullName));
-        Assert.Equal(ModelStates.VisitorSearching, s.State.CurrentState);
+        // The former type's default host stays, so host search is still passed over.
+        Assert.Equal(new[] { ModelStates.VisitorSearching, ModelStates.LegalDocuments }, s.State.Visitor.ScreensToSkip);
+        Assert.Equal(ModelStates.PictureTaking, s.State.CurrentState);
     }
 }

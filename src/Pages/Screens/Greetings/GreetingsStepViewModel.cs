@@ -40,7 +40,7 @@ public class GreetingsStepViewModel
         string.Equals(CultureInfo.CurrentUICulture.Name, culture, StringComparison.OrdinalIgnoreCase);
 
     /// <summary>
-    /// The culture is stored in the browser; the content page reloads to apply it.
+    /// The culture is stored in the browser for the next start and applies at once; the page re-renders.
     /// </summary>
     public async Task ChangeLanguage(string culture)
     {

@@ -55,7 +55,6 @@ public class VisitorTypeSelectionStepViewModel
         // always re-runs document verification.
         CheckLegalDocumentsForVisitorType(visitorTypeId);
 
-        ClearDefaultHost(_state.Visitor.GetVisitorType());
         _state.Visitor.SetVisitorType(visitorTypeId);
         SetDefaultVisitorInfo(visitorTypeId);
 
@@ -79,22 +78,6 @@ public class VisitorTypeSelectionStepViewModel
 
         _state.Visitor.SetDocumentsToSign(null);
         _state.Visitor.RemoveScreensToSkip(new[] { ModelStates.DocumentsVerification });
-    }
-
-    /// <summary>
-    /// A host that the previous type filled in by default was not chosen by the visitor, so it is
-    /// cleared; otherwise it would still pass host search over for a type without a default host.
-    /// </summary>
-    private void ClearDefaultHost(string previousVisitorTypeId)
-    {
-        var previous = _state.SiteConfiguration.Personalization.VisitorTypes
-            .FirstOrDefault(x => x.Id == previousVisitorTypeId);
-
-        if (previous?.DefaultHostId == _state.Visitor.HostId)
-        {
-            _state.Visitor.HostId = 0;
-            _state.Visitor.HostFullName = null;
-        }
     }
 
     public string GetVisitorTypeLabel(string visitorTypeId)

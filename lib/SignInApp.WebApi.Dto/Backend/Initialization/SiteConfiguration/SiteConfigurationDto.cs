@@ -19,11 +19,6 @@ public class GeneralDto
 {
     public string LogoUrl { get; set; }
     public IEnumerable<KioskDeviceDto> KioskDevices { get; set; }
-
-    /// <summary>
-    /// A sign-in started away from a kiosk must be finished at one of the site's kiosks.
-    /// </summary>
-    public bool IsKioskCompletionRequired { get; set; }
 }
 
 public class KioskDeviceDto
