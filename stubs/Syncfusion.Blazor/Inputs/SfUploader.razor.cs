@@ -59,34 +59,18 @@ public partial class SfUploader
 
     private async Task OnFilesChosen(InputFileChangeEventArgs e)
     {
-        var token = _reading.Token;
-        var chosen = new[] { e.File };
-        var files = new List<UploadFiles>();
+        var file = e.File;
+        if (!IsAllowed(file))
+            return;
 
         // Read before raising the events: a caller may stop rendering this uploader (and so the
-        // input the files belong to) as soon as the upload starts.
+        // input the file belongs to) as soon as the upload starts.
+        var token = _reading.Token;
+        var stream = new MemoryStream(checked((int)file.Size));
         try
         {
-            foreach (var file in chosen.Where(IsAllowed))
-            {
-                var stream = new MemoryStream(checked((int)file.Size));
-                await using (var read = file.OpenReadStream(MaxFileSize, token))
-                {
-                    await read.CopyToAsync(stream, token);
-                }
-
-                stream.Position = 0;
-                files.Add(new UploadFiles
-                {
-                    Stream = stream,
-                    FileInfo = new FileInfo
-                    {
-                        Name = file.Name,
-                        Size = file.Size,
-                        Type = Path.GetExtension(file.Name).TrimStart('.'),
-                    },
-                });
-            }
+            await using var read = file.OpenReadStream(MaxFileSize, token);
+            await read.CopyToAsync(stream, token);
         }
         catch (OperationCanceledException)
         {
@@ -94,8 +78,15 @@ public partial class SfUploader
             return;
         }
 
-        if (files.Count == 0)
-            return;
+        stream.Position = 0;
+        var files = new List<UploadFiles>
+        {
+            new()
+            {
+                Stream = stream,
+                FileInfo = new FileInfo { Name = file.Name, Size = file.Size, Type = Path.GetExtension(file.Name).TrimStart('.') },
+            },
+        };
 
         if (AutoUpload && Events != null)
         {
