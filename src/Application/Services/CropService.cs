@@ -18,10 +18,10 @@ namespace zalsaRel.SignInApp.WebApp.Application.Services
         }
 
         [JSInvokable]
-        public void OnCropCompletedCallback(string base64)
+        public Task OnCropCompletedCallback(string base64)
         {
-            // Throws if no handler is subscribed to CropCompleted when the script calls back.
-            CropCompleted.Invoke(base64);
+            // The handler's task goes back to the script; with no handler there is nothing to do.
+            return CropCompleted?.Invoke(base64) ?? Task.CompletedTask;
         }
 
         public async Task Create(string imageId)

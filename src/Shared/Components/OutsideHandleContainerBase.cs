@@ -5,7 +5,7 @@ using Microsoft.JSInterop;
 
 namespace zalsaRel.SignInApp.WebApp.Shared.Components
 {
-    public class OutsideHandleContainerBase: ComponentBase
+    public class OutsideHandleContainerBase: ComponentBase, IDisposable
     {
         [Inject] private IJSRuntime JsRuntime { get; set; }
 
@@ -15,11 +15,13 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components
 
         protected string Id { get; set; } = Guid.NewGuid().ToString();
 
+        private DotNetObjectReference<OutsideHandleContainerBase> _reference;
+
         protected override async Task OnInitializedAsync()
         {
             // Passes this instance's Id and a .NET reference so the script can find the wrapped
             // element and call InvokeClickOutside back.
-            await JsRuntime.InvokeAsync<object>("outsideClickHandler.addEvent", Id,DotNetObjectReference.Create(this));
+            await JsRuntime.InvokeAsync<object>("outsideClickHandler.addEvent", Id, _reference = DotNetObjectReference.Create(this));
 
             await base.OnInitializedAsync();
         }
@@ -32,6 +34,11 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components
         public void InvokeClickOutside()
         {
             OnClickOutside?.Invoke();
+        }
+
+        public void Dispose()
+        {
+            _reference?.Dispose();
         }
     }
 }

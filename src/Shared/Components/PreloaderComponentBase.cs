@@ -92,6 +92,7 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components
         /// </summary>
         private void StartFinishedStep()
         {
+            _finishTimer?.Dispose();
             _finishTimer = new CountdownTimer(100);
             _finishTimer.OnElapsed += OnFinishTimerElapsed;
             _finishTimer.Start();

@@ -22,13 +22,13 @@ public class ReturningVisitorStateTests
     private static readonly Guid DocumentId = Guid.NewGuid();
 
     // The link brings a visitor type and skips the host; the search screen is the current one.
-    private static ContentPageState Start()
+    private static ContentPageState Start(string skip = "HostSelection")
     {
         var state = new ContentPageState();
         state.Initialize(new InitializeAppDto
         {
             ScreenFlow = Flow,
-            ScreensToSkip = new[] { "HostSelection" },
+            ScreensToSkip = skip.Split(','),
             VisitorInfo = new VisitorInfoDto { GeneralInformation = new() { FieldsData = new() { ["VisitorType"] = "Visitor" } } }
         }, Consumer.Browser, new ApplicationFlowInfo());
         state.ChangeState(TriggerType.Next);
@@ -62,6 +62,15 @@ public class ReturningVisitorStateTests
 
         state.ChangeState(TriggerType.Next);
         Assert.Equal(ModelStates.Success, state.CurrentState);
+    }
+
+    [Fact]
+    public void Apply_CountsTheStepsWithoutTheLinksSkippedScreens_NorHers()
+    {
+        var state = Start("HostSelection,PhotoTaking");
+        state.ApplyReturningVisitorDetails(Rita());
+
+        Assert.Equal(8, state.CountSteps);
     }
 
     [Fact]

@@ -1,3 +1,4 @@
+using System.Net;
 using System.Reflection;
 using Microsoft.AspNetCore.Components;
 using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization;
@@ -40,7 +41,7 @@ public class FinalStepViewModelTests
 
     private sealed record Setup(FinalStepViewModel ViewModel, ContentPageState State, Backend Backend, Browser Browser, List<string> Errors);
 
-    private static Setup Make(FlowType flow, Consumer consumer = Consumer.Browser, Guid? visitorGuest = null)
+    private static Setup Make(FlowType flow, Consumer consumer = Consumer.Browser, Guid? visitorGuest = null, IBackendClient client = null)
     {
         var state = new ContentPageState();
         state.Initialize(new InitializeAppDto
@@ -52,9 +53,9 @@ public class FinalStepViewModelTests
         var navigation = new ContentPageNavigation();
         var errors = new List<string>();
         navigation.OnScreenError += errors.Add;
-        var client = DispatchProxy.Create<IBackendClient, Backend>();
+        client ??= DispatchProxy.Create<IBackendClient, Backend>();
         var browser = new Browser();
-        return new Setup(new FinalStepViewModel(navigation, state, client, browser), state, (Backend)(object)client, browser, errors);
+        return new Setup(new FinalStepViewModel(navigation, state, client, browser), state, client as Backend, browser, errors);
     }
 
     [Theory]
@@ -105,5 +106,15 @@ public class FinalStepViewModelTests
         Assert.Equal(new[] { "displaymessages_UnknownError" }, s.Errors);
         Assert.Empty(s.Browser.Went);
         Assert.False(s.ViewModel.IsLoading);
+    }
+
+    [Fact]
+    public async Task APreRegistrationTheBackendRejects_ShowsTheErrorScreen()
+    {
+        var s = Make(FlowType.SignUpQr, client: new BackendClient(new BackendHttp { Status = HttpStatusCode.BadRequest }));
+
+        await s.ViewModel.Load();
+
+        Assert.Equal(new[] { "displaymessages_UnknownError" }, s.Errors);
     }
 }

@@ -148,8 +148,12 @@ public class LegalDocumentsStepTests
     public void ComingBack_ShowsTheLastDocumentWithItsRecordedAnswers_AndPreviousLeadsBackThroughTheDocuments()
     {
         var answer = new AcceptedDataDto { Id = 7, Items = new[] { new DataItemDto { Value = "True" } } };
-        var accepted = new AcceptedDocumentsDto { Documents = new[] { new AcceptedDocumentDto { Uid = Uid(2), Data = new[] { answer } } } };
-        var screen = new Screen(FlowType.RegularSignInFlow, "Visitor", new[] { Document(1), Document(2, LegalDocumentType.Sectional) }, accepted);
+        var file = new AcceptedDataDto { Items = new[] { new DataItemDto { Label = "passport", Value = "files/passport" } } };
+        var accepted = new AcceptedDocumentsDto { Documents = new[]
+        {
+            new AcceptedDocumentDto { Uid = Uid(1), Data = new[] { file } }, new AcceptedDocumentDto { Uid = Uid(2), Data = new[] { answer } }
+        } };
+        var screen = new Screen(FlowType.RegularSignInFlow, "Visitor", new[] { Document(1, LegalDocumentType.FileUpload), Document(2, LegalDocumentType.Sectional) }, accepted);
         screen.State.ChangeState(TriggerType.Next);
         screen.State.ChangeState(TriggerType.Previous);
 
@@ -159,6 +163,9 @@ public class LegalDocumentsStepTests
         Assert.True(((QuestionnaireSectionModel)sectional.DocumentSections.Single()).Questions.Single().IsChecked);
         screen.ViewModel.OnPrevious();
         Assert.Equal((1, ModelStates.LegalDocuments), (screen.Shown, screen.State.CurrentState));
+        // The saved file's name has no extension, so it comes back with no type.
+        var saved = Assert.Single(((FileUploadLegalDocumentModel)screen.ViewModel.ActiveDocumentModel.Document).UploadedFiles);
+        Assert.Equal(("passport", "", "files/passport"), (saved.Name, saved.Type, saved.Url));
         screen.ViewModel.OnPrevious();
         Assert.Equal(ModelStates.WelcomeMessage, screen.State.CurrentState);
     }

@@ -1,4 +1,5 @@
 using Microsoft.Extensions.Localization;
+using Microsoft.JSInterop;
 using zalsaRel.Core.AppFlow.Model;
 using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization;
 using zalsaRel.SignInApp.WebApi.Dto.Backend.Initialization.SiteConfiguration;
@@ -6,7 +7,9 @@ using zalsaRel.SignInApp.WebApi.Dto.Constants;
 using zalsaRel.SignInApp.WebApp.Application.ContentPage.Navigation;
 using zalsaRel.SignInApp.WebApp.Application.ContentPage.State;
 using zalsaRel.SignInApp.WebApp.Application.Notifications.Modal;
+using zalsaRel.SignInApp.WebApp.Application.Services;
 using zalsaRel.SignInApp.WebApp.Pages.Screens.PictureTaking;
+using zalsaRel.SignInApp.WebApp.Shared.Components.PhotoEditor;
 using Xunit;
 
 namespace SignInApp.Tests.PictureTaking;
@@ -87,5 +90,30 @@ public class PictureTakingStepTests
         Assert.Equal(movesOn ? ModelStates.Success : ModelStates.PictureTaking, s.State.CurrentState);
         Assert.Equal(movesOn ? new[] { ModelStates.Success } : Array.Empty<ModelStates>(), s.Screens);
         Assert.Equal(movesOn ? Array.Empty<string>() : new[] { "picture_taking_photo_required" }, s.Dialogs.Warnings);
+    }
+
+    // Records the scripts that the app calls.
+    private sealed class Scripts : IJSRuntime
+    {
+        public List<string> Calls { get; } = new();
+        public ValueTask<T> InvokeAsync<T>(string identifier, object[] args) { Calls.Add(identifier); return ValueTask.FromResult(default(T)); }
+        public ValueTask<T> InvokeAsync<T>(string identifier, CancellationToken token, object[] args) => InvokeAsync<T>(identifier, args);
+    }
+
+    private sealed class Editor : PhotoEditorModalBase
+    {
+        public Task SetParameters() => OnParametersSetAsync();
+    }
+
+    [Fact]
+    public async Task TheEditor_CreatesTheCropperOncePerPhoto()
+    {
+        var scripts = new Scripts();
+        var editor = new Editor { Model = new PhotoEditorModel { PhotoUrl = "data:image/png;base64,AA==" }, CropService = new CropService(scripts) };
+
+        await editor.SetParameters();
+        await editor.SetParameters();
+
+        Assert.Equal(new[] { "cropper.createCropper" }, scripts.Calls);
     }
 }

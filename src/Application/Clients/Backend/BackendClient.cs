@@ -124,7 +124,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.Clients.Backend
             return client.PostDataAsync<object, object>("complete/signout", dataToPost);
         }
 
-        public Task CompletePreRegistration(VisitorInfoDto visitorInfo, ApplicationFlowInfo flowInfo)
+        public async Task CompletePreRegistration(VisitorInfoDto visitorInfo, ApplicationFlowInfo flowInfo)
         {
             var client = GetClient();
             var dataToPost = new
@@ -134,9 +134,9 @@ namespace zalsaRel.SignInApp.WebApp.Application.Clients.Backend
                 guestId = flowInfo.GuestId,
             };
 
-            // PostAsJsonAsync does not throw on an error status, so this task completes normally
-            // even when the backend rejects the request.
-            return client.PostAsJsonAsync("complete/preregistration", dataToPost);
+            // PostAsJsonAsync does not throw on an error status, so a rejection is turned into an
+            // exception here.
+            (await client.PostAsJsonAsync("complete/preregistration", dataToPost)).EnsureSuccessStatusCode();
         }
 
         public Task ScanQrCodeAsync(Guid customerId, Guid siteId, Guid? deviceId)
@@ -147,8 +147,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.Clients.Backend
                 siteId = siteId,
                 customerId = customerId
             };
-            // As with CompletePreRegistration, the response status does not affect how this task
-            // completes.
+            // The response status does not affect how this task completes.
             return GetClient().PostAsJsonAsync("qrcode/scan", postBody);
         }
 
@@ -196,7 +195,8 @@ namespace zalsaRel.SignInApp.WebApp.Application.Clients.Backend
             // The site goes out as "siteUid", unlike the "siteId" used by the other endpoints.
             var requestResult = await client.PostAsync($"fileuploader/save?customerId={customerId}&siteUid={siteId}", form);
 
-            // Returns the raw response body whatever the status code.
+            // Throws on an error status; otherwise the raw response body is the file's reference.
+            requestResult.EnsureSuccessStatusCode();
             return await requestResult.Content.ReadAsStringAsync();
         }
 
@@ -211,6 +211,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.Clients.Backend
                 { fileContent, "files", fileName }
             };
             var requestResult = await client.PostAsync("immunization/validatecertificate", form);
+            requestResult.EnsureSuccessStatusCode();
 
             // With no options given, ReadFromJsonAsync uses the Web serializer defaults.
             return await requestResult.Content.ReadFromJsonAsync<ImmunizationCertificateDto>();

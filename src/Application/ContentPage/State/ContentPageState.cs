@@ -152,7 +152,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
             // added to the ones already set.
             Visitor.SetVisitorInfo(visitorDetails.VisitorInfo);
             Visitor.AddScreensToSkip(visitorDetails.ScreensToSkip);
-            CalculateCountSteps(visitorDetails.ScreensToSkip);
+            CalculateCountSteps(Visitor.ScreensToSkip);
             SetLegalDocumentsByToSign(visitorDetails.DocIdsToSign);
 
             // Snapshot of the applied details; IsReturningVisitorInfoChanged compares against it.

@@ -41,7 +41,7 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components.PhotoEditor
 
             await CropService.Create("editablePhoto");
 
-            Model.PreviousPhotoUrl = null;
+            Model.PreviousPhotoUrl = Model.PhotoUrl;
             Model.ResultBase64 = null;
         }
 

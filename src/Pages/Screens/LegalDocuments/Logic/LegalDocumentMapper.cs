@@ -30,7 +30,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
             fileUploadDocument.UploadedFiles = data.Items.Select(file => new UploadedFileModel
             {
                 Name = Path.GetFileNameWithoutExtension(file.Label),
-                Type = Path.GetExtension(file.Label)?.Remove(0, 1),
+                Type = Path.GetExtension(file.Label)?.TrimStart('.'),
                 Url = file.Value
             }).ToList();
         }

@@ -69,7 +69,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.File
                         var fileUrl = await _backendClient.UploadFileAsync(
                             _state.SiteConfiguration.CustomerId,
                             _state.SiteConfiguration.SiteId,
-                            file.Stream.GetBuffer(),
+                            file.Stream.ToArray(),
                             file.FileInfo.Name);
 
                         // An empty URL counts as a failed upload: a toast is shown and the file is

@@ -58,12 +58,13 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.VaccinationCheck.Components.Va
                 IsLoading = true;
 
                 var file = args.Files.Single();
-                var result = await ValidateCovidCertificate(file.Stream.GetBuffer(), file.FileInfo.Name);
+                var result = await ValidateCovidCertificate(file.Stream.ToArray(), file.FileInfo.Name);
 
                 IsQrInvalid = result == QRCodeResult.Error;
             }
             catch (Exception)
             {
+                IsQrInvalid = true;
                 return;
             }
             finally
