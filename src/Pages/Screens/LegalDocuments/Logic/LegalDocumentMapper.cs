@@ -52,8 +52,8 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
                     case QuizSectionModel quiz:
                         quiz.Questions = PopulateQuizQuestionModel(quiz.Questions, document);
                         break;
-                    case QuestionnaireSectionModel questionanire:
-                        questionanire.Questions = PopulateQuestionnaireQuestionModel(questionanire.Questions, document);
+                    case QuestionnaireSectionModel questionnaire:
+                        questionnaire.Questions = PopulateQuestionnaireQuestionModel(questionnaire.Questions, document);
                         break;
                     default:
                         // Paragraph and footer sections hold no answers and are left as they are.

@@ -127,7 +127,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
                 return new List<ILegalDocumentSection>(0);
             }
 
-            var documents = new List<ILegalDocumentSection>();
+            var sectionModels = new List<ILegalDocumentSection>();
 
             foreach (var section in sections)
             {
@@ -138,24 +138,24 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
                         // Header field of the document instead.
                         break;
                     case QuizSectionDto quiz:
-                        documents.Add(ToQuizModel(quiz));
+                        sectionModels.Add(ToQuizModel(quiz));
                         break;
                     case QuestionnaireSectionDto questionnaire:
-                        documents.Add(ToQuestionnarieModel(questionnaire));
+                        sectionModels.Add(ToQuestionnaireModel(questionnaire));
                         break;
                     case FooterSectionDto footerSectionDto:
-                        documents.Add(ToFooterModel(footerSectionDto));
+                        sectionModels.Add(ToFooterModel(footerSectionDto));
                         break;
                     case ParagraphSectionDto paragraph:
-                        documents.Add(ToParahraphModel(paragraph));
+                        sectionModels.Add(ToParagraphModel(paragraph));
                         // Section types not listed here are silently dropped.
                         break;
                 }
             }
-            return documents;
+            return sectionModels;
         }
 
-        private static ILegalDocumentSection ToParahraphModel(ParagraphSectionDto paragraph)
+        private static ILegalDocumentSection ToParagraphModel(ParagraphSectionDto paragraph)
         {
             return new ParagraphSectionModel()
             {
@@ -175,19 +175,19 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
         /// A null Questions list yields a section with no questions; this assumes the new model
         /// already has a Questions list to add to.
         /// </summary>
-        private static ILegalDocumentSection ToQuestionnarieModel(QuestionnaireSectionDto questionnaire)
+        private static ILegalDocumentSection ToQuestionnaireModel(QuestionnaireSectionDto questionnaire)
         {
-            var quizSectionModel = new QuestionnaireSectionModel();
+            var questionnaireSectionModel = new QuestionnaireSectionModel();
             if (questionnaire.Questions != null)
             {
                 foreach (var question in questionnaire.Questions)
                 {
-                    var questionModel = ToQuestionarieQuestionModel(question);
-                    quizSectionModel.Questions.Add(questionModel);
+                    var questionModel = ToQuestionnaireQuestionModel(question);
+                    questionnaireSectionModel.Questions.Add(questionModel);
                 }
             }
 
-            return quizSectionModel;
+            return questionnaireSectionModel;
         }
         private static QuizSectionModel ToQuizModel(QuizSectionDto quiz)
         {
@@ -196,7 +196,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
             {
                 foreach (var question in quiz.Questions)
                 {
-                    var questionModel = ToQuistionModel(question);
+                    var questionModel = ToQuizQuestionModel(question);
                     quizSectionModel.Questions.Add(questionModel);
                 }
             }
@@ -204,9 +204,9 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
             return quizSectionModel;
         }
 
-        private static QuestionnaireQuestionModel ToQuestionarieQuestionModel(QuestionnaireQuestionDto question)
+        private static QuestionnaireQuestionModel ToQuestionnaireQuestionModel(QuestionnaireQuestionDto question)
         {
-            var quizQuestionModel = new QuestionnaireQuestionModel()
+            return new QuestionnaireQuestionModel()
             {
                 Type = question.Type,
                 Id = question.Id,
@@ -214,14 +214,13 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
                 CanLeaveUnchecked = question.CanLeaveUnchecked,
                 IsChecked = question.IsChecked
             };
-            return quizQuestionModel;
         }
 
         /// <summary>
         /// Answer and CorrectAnswer are copied as given; GetCorrectAnswerForQuiz later reads
         /// CorrectAnswer to decide between "N" and the existing answer.
         /// </summary>
-        private static QuizQuestionModel ToQuistionModel(QuizQuestionDto question)
+        private static QuizQuestionModel ToQuizQuestionModel(QuizQuestionDto question)
         {
             var quizQuestionModel = new QuizQuestionModel()
             {
@@ -232,14 +231,14 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Logic
 
             if (question.Answers != null)
             {
-                foreach (var answers in question.Answers)
+                foreach (var answer in question.Answers)
                 {
                     var answerModel = new QuizAnswerModel()
                     {
-                        Id = answers.Id,
-                        Text = answers.Text,
-                        Answer = answers.Answer,
-                        CorrectAnswer = answers.CorrectAnswer
+                        Id = answer.Id,
+                        Text = answer.Text,
+                        Answer = answer.Answer,
+                        CorrectAnswer = answer.CorrectAnswer
                     };
                     quizQuestionModel.Answers.Add(answerModel);
                 }

@@ -27,7 +27,7 @@ public class QuizAnswersValidationAttribute : ValidationAttribute
 
         if (!isValid)
         {
-            return GerErrorValidationResult(validationContext, "validation_AnswerRequired");
+            return GetErrorValidationResult(validationContext, "validation_AnswerRequired");
         }
 
         // Correctness is checked only when at least one answer has a correct value set; otherwise
@@ -37,10 +37,10 @@ public class QuizAnswersValidationAttribute : ValidationAttribute
             isValid = CorrectAnswersValidate(question);
         }
 
-        return !isValid ? GerErrorValidationResult(validationContext, "validation_WrongAnswer") : ValidationResult.Success;
+        return !isValid ? GetErrorValidationResult(validationContext, "validation_WrongAnswer") : ValidationResult.Success;
     }
 
-    private static ValidationResult GerErrorValidationResult(ValidationContext validationContext, string message)
+    private static ValidationResult GetErrorValidationResult(ValidationContext validationContext, string message)
     {
         return new ValidationResult(message, new[] { validationContext.MemberName! });
     }

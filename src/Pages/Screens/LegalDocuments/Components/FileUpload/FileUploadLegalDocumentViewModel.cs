@@ -115,8 +115,8 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.File
 
         internal bool HasError()
         {
-            FieldIdentifier lFieldIdentifier = GetFieldIdentifier();
-            return _validator.GetValidationMessages(lFieldIdentifier).Any();
+            FieldIdentifier fieldIdentifier = GetFieldIdentifier();
+            return _validator.GetValidationMessages(fieldIdentifier).Any();
         }
 
         /// <summary>
@@ -125,8 +125,8 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.File
         /// </summary>
         internal bool ShouldUpload(UploadFiles file)
         {
-            string lfileName = Path.GetFileNameWithoutExtension(file.FileInfo.Name);
-            return !LegalDocument.UploadedFiles.Any(x => IsSameFile(lfileName, file.FileInfo.Type, x.Name, x.Type));
+            string fileName = Path.GetFileNameWithoutExtension(file.FileInfo.Name);
+            return !LegalDocument.UploadedFiles.Any(x => IsSameFile(fileName, file.FileInfo.Type, x.Name, x.Type));
         }
 
         internal void RemoveFromUploadedFiles(string url)
@@ -150,7 +150,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.File
         /// </summary>
         internal static UploadedFileModel ToUploadedFileModel(Syncfusion.Blazor.Inputs.FileInfo fileInfo, string fileUrl)
         {
-            var model = new UploadedFileModel
+            return new UploadedFileModel
             {
                 Id      = Guid.NewGuid(),
                 Name    = Path.GetFileNameWithoutExtension(fileInfo.Name),
@@ -158,7 +158,6 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.File
                 Type    = fileInfo.Type,
                 Url     = fileUrl,
             };
-           return model;
         }
 
         /// <summary>

@@ -61,8 +61,8 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.LegalDocuments.Components.Sect
             {
                 return false;
             }
-            var fi = GetFieldIdentifier();
-            return EditContext.GetValidationMessages(fi).Any();
+            var fieldIdentifier = GetFieldIdentifier();
+            return EditContext.GetValidationMessages(fieldIdentifier).Any();
         }
 
         private void UpdateContextListeners(EditContext context, bool isSubscribe)
