@@ -24,9 +24,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.Helpers
             // Strips a leading data-URL header such as "data:image/png;base64,"; the rest must be
             // valid base64 or FromBase64String throws.
             var base64Data = Regex.Replace(photoUrl, @"^data:image\/[a-zA-Z]+;base64,", string.Empty);
-            var binData = Convert.FromBase64String(base64Data);
-
-            return binData;
+            return Convert.FromBase64String(base64Data);
         }
     }
 }

@@ -4,7 +4,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.Security
     {
         public const string Employee = "Employee";
         public const string SystemAdmin = "SystemAdmin";
-        public const string WorkfroceAdmin = "WorkforceAdmin";
+        public const string WorkforceAdmin = "WorkforceAdmin";
 
         /// <summary>
         /// Joins the roles with ", ", for example Merge(Employee, SystemAdmin) gives "Employee,

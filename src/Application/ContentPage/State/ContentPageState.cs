@@ -246,9 +246,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
             }
             else
             {
-                var defaultStates = _defaultStates;
-                var ss = defaultStates.Except(screensToSkip);
-                _countSteps = ss.Count();
+                _countSteps = _defaultStates.Except(screensToSkip).Count();
             }
         }
 

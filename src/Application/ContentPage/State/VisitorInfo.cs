@@ -116,10 +116,10 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
         {
             // Matching is by Id, so a second entry with the same Id replaces the first instead of
             // adding to it.
-            var documentExitst = _documentsInformation.FirstOrDefault(x => x.Id == document.Id);
-            if (documentExitst != null)
+            var existingDocument = _documentsInformation.FirstOrDefault(x => x.Id == document.Id);
+            if (existingDocument != null)
             {
-                _documentsInformation.Remove(documentExitst);
+                _documentsInformation.Remove(existingDocument);
             }
 
             _documentsInformation.Add(document);
@@ -141,10 +141,10 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
         internal void AddOrReplaceAcceptedDocuments(AcceptedDocument document)
         {
             // Matching is by Uid. The replaced entry moves to the end of the list.
-            var documentExitst = _acceptedDocuments.FirstOrDefault(x => x.Uid == document.Uid);
-            if (documentExitst != null)
+            var existingDocument = _acceptedDocuments.FirstOrDefault(x => x.Uid == document.Uid);
+            if (existingDocument != null)
             {
-                _acceptedDocuments.Remove(documentExitst);
+                _acceptedDocuments.Remove(existingDocument);
             }
 
             _acceptedDocuments.Add(document);
@@ -295,7 +295,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
                 Documents = visitorInfo.AcceptedDocuments?.Select(AcceptedDocument.ToAcceptedDocumentDto)
             };
 
-            var result = new VisitorInfoDto
+            return new VisitorInfoDto
             {
                 CustomerId = customerId,
                 SiteId = siteId,
@@ -306,7 +306,6 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
                 AcceptedDocuments = acceptedDocuments,
                 IncompleteId = visitorInfo.IncompleteId
             };
-            return result;
         }
     }
 }

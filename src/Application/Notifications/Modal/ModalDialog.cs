@@ -52,8 +52,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.Notifications.Modal
 
         private static ModalOptions GetModalOptions(bool hideCloseButton)
         {
-            var options = new ModalOptions() { HideCloseButton = hideCloseButton };
-            return options;
+            return new ModalOptions() { HideCloseButton = hideCloseButton };
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ public class InitialDataService
 	/// Exactly one of data and error is non-null. Consumer is always taken from the address, even
 	/// on failure.
 	/// </summary>
-	internal async Task<(InitializeAppDto? data, Consumer application, string? error, ApplicationFlowInfo? flowInfo)> GetInitialData(Uri uri)
+	internal async Task<(InitializeAppDto? data, Consumer consumer, string? error, ApplicationFlowInfo? flowInfo)> GetInitialData(Uri uri)
 	{
 		var queryParams = QueryParams.FromUri(uri);
 		var (result, flowInfo)= await GetInitialSettings(queryParams);
@@ -160,18 +160,18 @@ public class InitialDataService
 		    && data.ErrorMetadata is not null
 		    && data.ErrorMetadata.Any())
 		{
-			DateTime? eventStartsUtc = null;
+			DateTime? eventStartsLocal = null;
 			if (data.ErrorMetadata.TryGetValue("SignInStartFromUtc", out var eventStartsString))
 			{
 				// Parse uses the current culture and throws on malformed text rather than falling
-				// back. ToLocalTime converts to the browser's zone, so despite the variable name
-				// the value shown to the guest is local time.
-				eventStartsUtc = DateTime.Parse(eventStartsString!).ToLocalTime();
+				// back. ToLocalTime converts to the browser's zone, so the value shown to the
+				// guest is local time.
+				eventStartsLocal = DateTime.Parse(eventStartsString!).ToLocalTime();
 			}
 
 			// A missing start time can't be worded for the guest, so it maps to the generic
 			// wrong-start-time message.
-			if (!eventStartsUtc.HasValue)
+			if (!eventStartsLocal.HasValue)
 			{
 				return DisplayErrors.FromBff(OperationErrorCode.SignInDeviceWrongStartTime);
 			}
@@ -183,11 +183,11 @@ public class InitialDataService
 				case "event_guest_arrived_too_early_message":
 					// The "t" and "d" patterns follow the current culture, so the same instant
 					// reads differently per locale.
-					return string.Format(_stringLocalizer[errorMessageId], eventStartsUtc.Value.ToString("t"), eventStartsUtc.Value.ToString("d"));
+					return string.Format(_stringLocalizer[errorMessageId], eventStartsLocal.Value.ToString("t"), eventStartsLocal.Value.ToString("d"));
 				case "event_guest_arrived_early_message":
 					// "dd MMM" drops the year, unlike the "d" pattern used for the too-early
 					// message. For example, 5 March prints as "05 Mar" under an English culture.
-					return string.Format(_stringLocalizer[errorMessageId], eventStartsUtc.Value.ToString("t"), eventStartsUtc.Value.ToString("dd MMM"));
+					return string.Format(_stringLocalizer[errorMessageId], eventStartsLocal.Value.ToString("t"), eventStartsLocal.Value.ToString("dd MMM"));
 				// An unknown or absent message id falls back to the generic message instead of a
 				// raw localizer key.
 				default:

@@ -17,7 +17,7 @@ public class ScreenFlowConditionJsonConverter : JsonConverter
     private const string ConditionTokenExpectedValue = "ExpectedValue";
     private const string ConditionTokenType = "ConditionType";
     private const string ConditionTokenOther = "OtherConditions";
-    private const string ConditionTokenDateFieldId = "DataFieldId";
+    private const string ConditionTokenDataFieldId = "DataFieldId";
     private const string ConditionTokenOperator = "Operator";
     private const string ConditionTokenSkip = "AllowToSkipActivityWhenUnsatisfied";
 
@@ -50,24 +50,23 @@ public class ScreenFlowConditionJsonConverter : JsonConverter
     private ScreenFlowConditionBaseDTO ConvertCondition(JToken conditionJsonToken)
     {
         bool success = Enum.TryParse(conditionJsonToken[ConditionTokenType].Value<string>(),
-            out ConditionType condtionType);
+            out ConditionType conditionType);
 
         if (!success)
         {
             return null;
         }
 
-        return condtionType switch
+        return conditionType switch
         {
             ConditionType.Other => new FallbackConditionDTO
             {
-                OtherConditions = new List<ScreenFlowConditionBaseDTO>(conditionJsonToken[ConditionTokenOther]
-                    .Select(ConvertCondition)).ToArray()
+                OtherConditions = conditionJsonToken[ConditionTokenOther].Select(ConvertCondition).ToArray()
             },
             ConditionType.DataFieldBased => new DataFieldConditionDTO
             {
                 ExpectedValue = conditionJsonToken[ConditionTokenExpectedValue].Value<string>(),
-                DataFieldId = conditionJsonToken[ConditionTokenDateFieldId].Value<string>(),
+                DataFieldId = conditionJsonToken[ConditionTokenDataFieldId].Value<string>(),
                 AllowToSkipActivityWhenUnsatisfied = conditionJsonToken[ConditionTokenSkip].Value<bool>(),
                 Operator = (Operator)Enum.Parse(typeof(Operator), conditionJsonToken[ConditionTokenOperator].Value<string>())
             },

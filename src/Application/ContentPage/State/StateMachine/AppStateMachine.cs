@@ -22,13 +22,13 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State.StateMachine
 
         public static AppStateMachine CreateFromJson(string flowJson)
         {
-            var settings = new JsonConverter[]
+            var converters = new JsonConverter[]
             {
                 new DeviceScreenJsonConverter(),
                 new ScreenFlowConditionJsonConverter()
             };
 
-            var dto = JsonConvert.DeserializeObject<ScreenFlowTreeDTO>(flowJson, settings);
+            var dto = JsonConvert.DeserializeObject<ScreenFlowTreeDTO>(flowJson, converters);
 
             var screenFlow = new ScreenFlowTree("Default").RestoreFromDTO(dto);
 
@@ -53,16 +53,14 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State.StateMachine
 
             if (condition is DataFieldCondition dataFieldCondition)
             {
-                var visitorInfo = _visitorInfo;
-
                 if (dataFieldCondition.DataFieldId == "VisitorType")
                 {
-                    result = dataFieldCondition.Check(visitorInfo.GetVisitorType());
+                    result = dataFieldCondition.Check(_visitorInfo.GetVisitorType());
                 }
 
-                if (visitorInfo.FieldsData != null && visitorInfo.FieldsData.ContainsKey(dataFieldCondition.DataFieldId))
+                if (_visitorInfo.FieldsData != null && _visitorInfo.FieldsData.ContainsKey(dataFieldCondition.DataFieldId))
                 {
-                    result = dataFieldCondition.Check(visitorInfo.FieldsData[dataFieldCondition.DataFieldId]);
+                    result = dataFieldCondition.Check(_visitorInfo.FieldsData[dataFieldCondition.DataFieldId]);
                 }
             }
 
