@@ -19,11 +19,11 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components
         protected override void OnParametersSet()
         {
             // Rounded percent per unit step, for example 0 to 3 gives 33.
-            var decValue = (int)Math.Round(100d / (Maximum-Minimum));
-            PercentageInterval = $"{decValue}%";
+            var stepPercent = (int)Math.Round(100d / (Maximum-Minimum));
+            PercentageInterval = $"{stepPercent}%";
 
             // Without this check, Value 3 with step 33 would show 99%.
-            PercentageValue = Value == Maximum? "100%": $"{(Value - Minimum) * decValue}%";
+            PercentageValue = Value == Maximum? "100%": $"{(Value - Minimum) * stepPercent}%";
         }
     }
 }

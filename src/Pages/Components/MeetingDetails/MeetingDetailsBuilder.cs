@@ -62,15 +62,13 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Components.MeetingDetails
         {
             if (document == null) { return null; }
 
-            var model = new MeetingDetailsDocumentInformationModel()
+            return new MeetingDetailsDocumentInformationModel()
             {
                 Id = document.Id,
                 Name = document.Name,
                 StatusClass = GetCssClass(document.Status),
                 StatusLabelId = GetLabelId(document.Status)
             };
-
-            return model;
         }
 
         /// <summary>

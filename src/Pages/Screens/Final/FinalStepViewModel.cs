@@ -122,9 +122,7 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.Final
         /// </summary>
         private Guid? GetGuestIdIfExist()
         {
-            var stateGuestId = _state.ApplicationFlowInfo.GuestId;
-            
-            return stateGuestId ?? _state.Visitor.GuestId;
+            return _state.ApplicationFlowInfo.GuestId ?? _state.Visitor.GuestId;
         }
     }
 }

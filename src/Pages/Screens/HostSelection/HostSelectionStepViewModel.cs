@@ -168,14 +168,13 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Screens.HostSelection
 
         internal HostModel ToModel(HostDto dto)
         {
-            var model = new HostModel
+            return new HostModel
             {
                 Id          = dto.Id,
                 FullName    = dto.FullName,
                 Division    = dto.Division,
                 PictureUrl  = GetHostPictureUrl(dto.Id)
             };
-            return model;
         }
 
         private async void OnHostsSearch(object sender, System.Timers.ElapsedEventArgs args)

@@ -76,11 +76,11 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components.PhotoEditor
         /// Gets the cropped image as base64, stores it on the model and returns it as the modal
         /// result.
         /// </summary>
-        private async Task CropServiceOnCropCompleted(string arg)
+        private async Task CropServiceOnCropCompleted(string croppedBase64)
         {
-            Model.ResultBase64 = arg;
+            Model.ResultBase64 = croppedBase64;
 
-            await ModalInstance.CloseAsync(ModalResult.Ok(arg));
+            await ModalInstance.CloseAsync(ModalResult.Ok(croppedBase64));
         }
     }
 }

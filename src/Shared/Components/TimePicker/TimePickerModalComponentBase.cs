@@ -83,14 +83,14 @@ namespace zalsaRel.SignInApp.WebApp.Shared.Components.TimePicker
             {
                 // In 12-hour mode index 0 formats as "12", so keys 0 to 11 show as 12, 01 … 11.
                 DateTime date = DateTime.Now.Date.AddHours(i);
-                var formatedHour = date.ToString(TimeFormat, CultureInfo.InvariantCulture);
+                var formattedHour = date.ToString(TimeFormat, CultureInfo.InvariantCulture);
 
                 // The label is the formatted text before the first TimeSeparator, so TimeFormat
                 // must contain it; "HH:mm" at index 13 gives "13".
                 Hours.Add(new SelectComponentOptionModel
                 {
                     Key = i.ToString(),
-                    Value = formatedHour[..formatedHour.IndexOf(TimeSeparator)],
+                    Value = formattedHour[..formattedHour.IndexOf(TimeSeparator)],
                     IsSelected = SelectedHour == i
                 });
             }

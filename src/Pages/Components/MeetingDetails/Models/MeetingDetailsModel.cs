@@ -28,10 +28,10 @@ namespace zalsaRel.SignInApp.WebApp.Pages.Components.MeetingDetails.Models
         {
             if (document == null) { return; }
 
-            var existExpected = _documents.FirstOrDefault(x => x.Id == document.Id);
-            if (existExpected != null)
+            var existingDocument = _documents.FirstOrDefault(x => x.Id == document.Id);
+            if (existingDocument != null)
             {
-                _documents.Remove(existExpected);
+                _documents.Remove(existingDocument);
             }
 
             _documents.Add(document);

@@ -18,9 +18,7 @@ public class TimeDataField : TimeDataFieldBase
             builder.OpenComponent<TimePickerComponent>(0);
             builder.AddAttribute(1, "Placeholder", Model.LabelText + Model.Asterisk);
             builder.AddAttribute(2, "ShowClearButton", true);
-            // The cast makes the attribute a nullable DateTime, matching the nullable type
-            // OnChange receives, so a cleared picker can carry no value.
-            builder.AddAttribute(3, "Value", (DateTime?)Model.Value);
+            builder.AddAttribute(3, "Value", Model.Value);
             builder.AddAttribute(4, "CssClass", CssClass);
             builder.AddAttribute(5, "TimeFormat", Format);
             builder.AddAttribute(6, "TimeSeparator", TimeSeparator);

@@ -9,7 +9,7 @@ public static class ApplicableDataFieldRule
     /// A field applies on a matching screen when it lists no visitor types (null or empty means
     /// all) or lists this one.
     /// </summary>
-    public static bool IsValid(DataFieldDto x, string screenId, string visitorTypeId) =>
-        x.ScreenId == screenId && (x.ApplicableVisitorTypes is null || !x.ApplicableVisitorTypes.Any() ||
-                                   x.ApplicableVisitorTypes.Contains(visitorTypeId));
+    public static bool IsValid(DataFieldDto dataField, string screenId, string visitorTypeId) =>
+        dataField.ScreenId == screenId && (dataField.ApplicableVisitorTypes is null || !dataField.ApplicableVisitorTypes.Any() ||
+                                   dataField.ApplicableVisitorTypes.Contains(visitorTypeId));
 }

@@ -16,8 +16,8 @@ public class DateTimeFieldModel : DataFieldModel
     [DataFieldValidation]
     public DateTime? Value { get; set; }
 
-    public DateTimeFieldModel(string fieldId, string screenId, string labelId,
-        System.Collections.Generic.IEnumerable<string> applicableVisitorTypes) : base(fieldId, screenId, labelId,
+    public DateTimeFieldModel(string fieldId, string screenId, string labelText,
+        System.Collections.Generic.IEnumerable<string> applicableVisitorTypes) : base(fieldId, screenId, labelText,
         applicableVisitorTypes)
     {
     }

@@ -19,9 +19,9 @@ public class DropdownFieldModel : DataFieldModel
 
     public IDictionary<string, string?>? Values { get; }
 
-    public DropdownFieldModel(string fieldId, string screenId, string labelId,
+    public DropdownFieldModel(string fieldId, string screenId, string labelText,
         System.Collections.Generic.IEnumerable<string> applicableVisitorTypes,
-        IDictionary<string, string>? values) : base(fieldId, screenId, labelId,
+        IDictionary<string, string>? values) : base(fieldId, screenId, labelText,
         applicableVisitorTypes)
     {
         // A null option map becomes an empty one, so Values is never null after construction.

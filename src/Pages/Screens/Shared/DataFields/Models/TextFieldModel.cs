@@ -16,8 +16,8 @@ public class TextFieldModel : DataFieldModel
     [DataFieldValidation]
     public string? Value { get; set; }
 
-    public TextFieldModel(string fieldId, string screenId, string labelId,
-        System.Collections.Generic.IEnumerable<string> applicableVisitorTypes) : base(fieldId, screenId, labelId,
+    public TextFieldModel(string fieldId, string screenId, string labelText,
+        System.Collections.Generic.IEnumerable<string> applicableVisitorTypes) : base(fieldId, screenId, labelText,
         applicableVisitorTypes)
     {
     }

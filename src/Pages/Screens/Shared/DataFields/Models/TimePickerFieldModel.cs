@@ -16,8 +16,8 @@ public class TimePickerFieldModel : DataFieldModel
     [DataFieldValidation]
     public DateTime? Value { get; set; }
 
-    public TimePickerFieldModel(string fieldId, string screenId, string labelId,
-        System.Collections.Generic.IEnumerable<string> applicableVisitorTypes) : base(fieldId, screenId, labelId,
+    public TimePickerFieldModel(string fieldId, string screenId, string labelText,
+        System.Collections.Generic.IEnumerable<string> applicableVisitorTypes) : base(fieldId, screenId, labelText,
         applicableVisitorTypes)
     {
     }

@@ -22,8 +22,8 @@ public class DataFieldValidationAttribute : ValidationAttribute
         // fails a required check. Unknown model types yield null and pass.
         var validationResult = validationContext.ObjectInstance switch
         {
-            TextFieldModel @field => new StringValidator(field.IsRequired, field.Regex).Validate(
-                new ValidationValue<string>(field.Value)),
+            TextFieldModel text => new StringValidator(text.IsRequired, text.Regex).Validate(
+                new ValidationValue<string>(text.Value)),
             EmailFieldModel email => new EmailValidator(email.IsRequired).Validate(
                 new ValidationValue<string>(email.Value)),
             DropdownFieldModel dropdown => new StringValidator(dropdown.IsRequired, null).Validate(
