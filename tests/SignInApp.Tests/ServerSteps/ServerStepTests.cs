@@ -28,12 +28,12 @@ internal sealed class Backend : IBackendClient
         new() { Hosts = names.Select(n => new HostDto { Id = Array.IndexOf(Names, n) + 1, FullName = n }).ToList() };
 
     public Task<HostsDto> GetPinnedHostsAsync(Guid c, Guid s) => Task.FromResult(Hosts(Names.Take(2)));
-    public Task<HostsDto> SearchHostsAsync(Guid c, Guid s, string t, bool f, CancellationToken k)
+    public Task<HostsDto> SearchHostsAsync(Guid c, Guid s, string searchText, bool isFullMatchSearch, CancellationToken k)
     {
-        Searches.Add($"{t} {f}");
-        return Task.FromResult(Hosts(Names.Where(n => n.Contains(t, StringComparison.OrdinalIgnoreCase))));
+        Searches.Add($"{searchText} {isFullMatchSearch}");
+        return Task.FromResult(Hosts(Names.Where(n => n.Contains(searchText, StringComparison.OrdinalIgnoreCase))));
     }
-    public Task<ValidateVisitorDto> ValidateVisitorAsync(VisitorInfoDto v, ApplicationFlowInfo f) => Task.FromResult(Validate(v));
+    public Task<ValidateVisitorDto> ValidateVisitorAsync(VisitorInfoDto visitorInfo, ApplicationFlowInfo f) => Task.FromResult(Validate(visitorInfo));
     public Task<InitializeAppDto> GetRegularSignInInitialSettingsAsync(Guid c, Guid d, string t) => throw new NotSupportedException();
     public Task<InitializeAppDto> GetTouchlessSignInInitialSettingsAsync(Guid c, Guid g) => throw new NotSupportedException();
     public Task<InitializeAppDto> GetEmployeeSigninSettingsAsync(Guid c, Guid s, string t) => throw new NotSupportedException();
@@ -140,7 +140,7 @@ public class HostSelectionStepViewModelTests
 
 public class ServerInteractionsViewModelTests
 {
-    private static readonly Guid Document = Guid.NewGuid();
+    private static readonly Guid DocumentId = Guid.NewGuid();
 
     private const string Nodes = """
         { "Id": 1, "State": "ServerInteractionsStep", "Screen": { "ScreenType": "ServerInteractions", "Action": "ValidateVisitor" }, "Next": [
@@ -157,7 +157,7 @@ public class ServerInteractionsViewModelTests
     {
         var (state, navigation, events) = Flow.Start(Nodes);
         // Skips from an earlier validation, e.g. before the visitor changed the e-mail from the summary.
-        state.Visitor.SetDocumentsToSkip(new() { Document });
+        state.Visitor.SetDocumentsToSkip(new() { DocumentId });
         var backend = new Backend
         {
             Validate = v => new ValidateVisitorDto { IsValid = v.GeneralInformation.FieldsData["EmailAddress"] != "dana@example.com", Message = "denied_message" }
@@ -181,7 +181,7 @@ public class ServerInteractionsViewModelTests
         {
             Validate = _ => new ValidateVisitorDto
             {
-                IsValid = true, DocumentIdsToSkip = new() { Document }, NewVisitorTypeId = "Contractor", NewHostId = 4, NewHostFullName = "David Lee"
+                IsValid = true, DocumentIdsToSkip = new() { DocumentId }, NewVisitorTypeId = "Contractor", NewHostId = 4, NewHostFullName = "David Lee"
             }
         };
 
@@ -189,7 +189,7 @@ public class ServerInteractionsViewModelTests
 
         Assert.False(state.Visitor.FieldsData.ContainsKey("VisitorValidationFailed"));
         Assert.False(state.Visitor.FieldsData.ContainsKey("VisitorCustomDataValidationMessageId"));
-        Assert.Equal(new[] { Document }, state.Visitor.DocumentIdsToSkip);
+        Assert.Equal(new[] { DocumentId }, state.Visitor.DocumentIdsToSkip);
         Assert.Equal(("Contractor", 4, "David Lee"), (state.Visitor.GetVisitorType(), state.Visitor.HostId, state.Visitor.HostFullName));
         Assert.Equal(new[] { "screen MeetingDetails" }, events);
     }

@@ -153,7 +153,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
             Visitor.SetVisitorInfo(visitorDetails.VisitorInfo);
             Visitor.AddScreensToSkip(visitorDetails.ScreensToSkip);
             CalculateCountSteps(Visitor.ScreensToSkip);
-            SetLegalDocumentsByToSign(visitorDetails.DocIdsToSign);
+            SetDocumentsToSign(visitorDetails.DocIdsToSign);
 
             // Snapshot of the applied details; IsReturningVisitorInfoChanged compares against it.
             _visitorInfoStr = JsonConvert.SerializeObject(Visitor);
@@ -177,7 +177,7 @@ namespace zalsaRel.SignInApp.WebApp.Application.ContentPage.State
             return JsonConvert.SerializeObject(Visitor) != _visitorInfoStr;
         }
 
-        private void SetLegalDocumentsByToSign(IEnumerable<Guid>? documentIdsToSign)
+        private void SetDocumentsToSign(IEnumerable<Guid>? documentIdsToSign)
         {
             documentIdsToSign ??= Enumerable.Empty<Guid>();
             Visitor.SetDocumentsToSign(documentIdsToSign.ToList());
