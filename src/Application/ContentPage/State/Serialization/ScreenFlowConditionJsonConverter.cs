@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using zalsaRel.Core.AppFlow.Logic;
 using zalsaRel.Core.AppFlow.Model;
